@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SpriteCollection : ScriptableObject {
+	public SFCGSpriteArray[] m_SpriteArray;
+}
