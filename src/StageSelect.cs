@@ -117,12 +117,12 @@ public class StageSelect : MonoBehaviour
 		CopyMapDummy();
 
 		for(int i = 0; i < 4; i++) {
-			if(GameMain.GetPlayerInfo(i).m_ChrIndex == CharaIndex.Non) {
+			if(GameMain.GetPlayerInfo(i).m_ChrIndex == GameMain.ChrIndex.Non) {
 				m_PlayerFace[i].enabled = false;
 			}
 			else {
 				m_PlayerFace[i].enabled = true;
-				m_PlayerFace[i].m_SpriteNum = 96 + (GameMain.GetPlayerInfo(i).m_ChrIndex-CharaIndex.Maria);
+				m_PlayerFace[i].m_SpriteNum = 96 + (GameMain.GetPlayerInfo(i).m_ChrIndex-GameMain.ChrIndex.Clint);
 				m_PlayerFace[i].m_Atb = GameMain.GetPlayerInfo(i).m_Color * 2;
 			}
 		}

@@ -35,8 +35,8 @@ public class wgObjEnSt3Boss : wgObjEnemy {
 		// Chooses the palette mode each frame from the Anm3 attribute, after the step has run.
 		m_ObjPaletteAnm.m_Mode
 			= (ChkAtb(AtbBit.Anm3))
-			? wgObjPaletteAnm.MODE.BOSS3_2
-			: wgObjPaletteAnm.MODE.BOSS3_1;
+			? wgObjPaletteAnm.MODE.St3_BossFlash
+			: wgObjPaletteAnm.MODE.St3_Boss;
 	}
 	public override void GoDead() {
 		// Achievements are set before base.GoDead; the stage one also needs a no-miss run.

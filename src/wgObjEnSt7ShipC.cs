@@ -34,7 +34,7 @@ public class	wgObjEnSt7ShipC : wgObjEnemy {
 		this.transform.SetPosY(m_Pos.y + Mathf.Cos(Mathf.PI*2*m_Timer)*12);
 		// Damage palette while Anm3 is set. Anm3 is set when dying.
 		wgObjPaletteAnm pana = this.gameObject.GetComponent<wgObjPaletteAnm>();
-		pana.m_Mode = ChkAtb(wgObjCharacter.AtbBit.Anm3) ? wgObjPaletteAnm.MODE.DAMAGE3 : wgObjPaletteAnm.MODE.NONE;
+		pana.m_Mode = ChkAtb(wgObjCharacter.AtbBit.Anm3) ? wgObjPaletteAnm.MODE.St7_3BossOn : wgObjPaletteAnm.MODE.St7_3BossOff;
 	}
 	void _StepInit(){
 		StepInit();

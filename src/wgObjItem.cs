@@ -151,7 +151,7 @@ public class wgObjItem : wgObjEnemy {
 						case ItemType.PowGGun:
 						case ItemType.PowLGun:
 							if( m_Player.m_ChrIndex == GameMain.ChrIndex.Dolis ) {
-								if( GameMain.GetClearType() == GameMain.ClearType.None ) {
+								if( GameMain.GetClearType() == GameMain.STAGE_CLEAR_TYPE.Time ) {
 									GetScore(ItemType.Bonus1000);
 									Step1Inc();
 								}
@@ -165,7 +165,7 @@ public class wgObjItem : wgObjEnemy {
 							break;
 						case ItemType.PowHatena:
 							if( m_Player.m_ChrIndex == GameMain.ChrIndex.Dolis ) {
-								if( GameMain.GetClearType() == GameMain.ClearType.None ) {
+								if( GameMain.GetClearType() == GameMain.STAGE_CLEAR_TYPE.Time ) {
 									GetScore(ItemType.Bonus1000);
 									Step1Inc();
 								}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class PrefavCollection_old : MonoBehaviour {
+}

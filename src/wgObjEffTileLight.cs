@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class wgObjEffTileLight : wgObjEffect {
+	public void SetPram(float A, float B, float C, float D) {}
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class wgObjEnSt6_1D : wgObjEnemy {
+}

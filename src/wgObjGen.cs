@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class wgObjGen : wgObjBase {
+	public int	m_GenFlag;
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// Every test starts from a fresh engine and the game's statics as they were before any test ran.
+public static class TestSetup
+{
+	static List<KeyValuePair<FieldInfo, object>> m_Statics;
+
+	public static StringWriter Log;
+
+	public static StringWriter Fresh(string lang = "english", bool offline = false)
+	{
+		EngineHost.Reset();
+		Steamworks.SteamAPI.Reset();
+		if( m_Statics == null ){ m_Statics = Snapshot(); }
+		foreach( KeyValuePair<FieldInfo, object> f in m_Statics ){ f.Key.SetValue(null, Clone(f.Value)); }
+		Log = new StringWriter();
+		EngineHost.Output = Log;
+		EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(EngineHost.DataPath);
+		Program.Setup(lang, offline, null);
+		return Log;
+	}
+
+	/// Boots the scene and runs the key script for the frames, as the host's start does.
+	public static string Run(string scene, string keys, int frames)
+	{
+		Program.Run(scene, keys, frames);
+		return Log.ToString();
+	}
+
+	static List<KeyValuePair<FieldInfo, object>> Snapshot()
+	{
+		List<KeyValuePair<FieldInfo, object>> list = new List<KeyValuePair<FieldInfo, object>>();
+		foreach( Type t in typeof(GameMain).Assembly.GetTypes() )
+		{
+			if( t.IsGenericTypeDefinition ){ continue; }
+			foreach( FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) )
+			{
+				if( f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(CompilerGeneratedAttribute)) ){ continue; }
+				list.Add(new KeyValuePair<FieldInfo, object>(f, Clone(f.GetValue(null))));
+			}
+		}
+		return list;
+	}
+
+	/// Deep copy of the game's own data; engine objects, strings and delegates are kept as they are.
+	static object Clone(object v)
+	{
+		if( v == null || v is string || v is Delegate || v is UnityEngine.Object || v.GetType().IsPrimitive || v.GetType().IsEnum ){ return v; }
+		if( v is Array a )
+		{
+			Array copy = (Array)a.Clone();
+			for( int i = 0; i < a.Length; i++ ){ copy.SetValue(Clone(a.GetValue(i)), i); }
+			return copy;
+		}
+		if( v.GetType().Assembly != typeof(GameMain).Assembly ){ return v; }
+		object o = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+		foreach( FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) )
+		{
+			f.SetValue(o, Clone(f.GetValue(v)));
+		}
+		return o;
+	}
+}
