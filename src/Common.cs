@@ -775,7 +775,7 @@ public class Common : MonoBehaviour {
 				NetManager.instance.CheckAvailability( NetSys.Mode.RegisterScore );	//簡易判定
 				while( NetManager.instance.state == NetManager.State.Working ) { yield return null; }
 				// If the availability check fails, the upload is skipped without any dialog.
-				if( NetManager.instance.result == NetManager.Result.OK ) {
+				if( NetManager.instance.result == NetSys.Result.OK ) {
 					bool	firstTime = true;
 					bool	retry = true;
 					// There is no retry limit. Each failure waits 2.5 s the first time and 0.5 s
@@ -784,7 +784,7 @@ public class Common : MonoBehaviour {
 						retry = false;
 						NetManager.instance.RegisterScore( Idx );
 						while( NetManager.instance.state == NetManager.State.Working ) { yield return null; }
-						if( NetManager.instance.result != NetManager.Result.OK ) {
+						if( NetManager.instance.result != NetSys.Result.OK ) {
 							yield return new WaitForSeconds( firstTime ? 2.5f : 0.5f );
 							firstTime = false;
 							SetDialogText( "ScoreRankingFailedRegisterScore" );

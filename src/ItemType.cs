@@ -1,3 +1,7 @@
+/// <summary>
+/// What an item gives; the value is also the item's animation number. 1-4 are the bonuses in
+/// wgObjItem's score table order, 10-13 the guns in its gun table order.
+/// </summary>
 public enum ItemType {
 	Non = 0,
 	Bonus500 = 1,

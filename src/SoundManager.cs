@@ -3,14 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// The game's sound player, called statically from every scene. It plays through AudioSources on
-/// a "SoundManager" GameObject that it makes on first use and keeps across scenes; that object's
-/// Update drives the fades.
+/// the "SoundManager" GameObject (made on first use, kept across scenes), whose Update drives the
+/// fades.
 /// Ids are 16-bit cue numbers: below 0x1000 is music (BGM: loops, one at a time, a new one
 /// replaces the playing one), everything else is an effect (SE: one-shot, overlapping).
 /// The sound files are missing art, so each bank is a set of blank clips made on demand and
 /// named by the id: "16389" in bank 0 (new sounds), "old/16389" in bank 1 (old sounds).
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : SingletonMonoBehaviour<SoundManager>
 {
 	public enum ESE
 	{
@@ -38,9 +38,8 @@ public class SoundManager : MonoBehaviour
 		public bool m_Stopping;
 		public bool m_Paused;
 		public bool isBusy { get { return m_Paused || m_Source.isPlaying; } }
+		public bool In(uint mask) { return (mask & (1u << (int)m_Category)) != 0; }
 	}
-
-	static SoundManager s_Instance;
 
 	bool m_Loading;
 	bool m_Initialized;
@@ -48,17 +47,6 @@ public class SoundManager : MonoBehaviour
 	Dictionary<int, AudioClip> m_Clips = new Dictionary<int, AudioClip>();
 	SoundVolume[] m_CategoryVolume = new SoundVolume[] { new SoundVolume(), new SoundVolume() };
 	List<Channel> m_Channels = new List<Channel>();
-
-	static SoundManager Instance {
-		get {
-			if (!s_Instance) {
-				GameObject go = new GameObject("SoundManager");
-				DontDestroyOnLoad(go);
-				s_Instance = go.AddComponent<SoundManager>();
-			}
-			return s_Instance;
-		}
-	}
 
 	//---------------------------------------------------------
 	// Static API
@@ -68,10 +56,8 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static void Initialize()
 	{
-		SoundManager sm = Instance;
-		foreach (Channel ch in sm.m_Channels) {
-			if (ch.isBusy) Stop(ch);
-		}
+		SoundManager sm = instance;
+		StopAll(0f);
 		sm.m_Clips.Clear();
 		sm.m_Initialized = false;
 		sm.m_Loading = true;
@@ -79,7 +65,7 @@ public class SoundManager : MonoBehaviour
 
 	public static bool IsInitialized()
 	{
-		return s_Instance && s_Instance.m_Initialized;
+		return instance.m_Initialized;
 	}
 
 	/// <summary>
@@ -87,7 +73,7 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static void SetSoundBankNo(int no)
 	{
-		Instance.m_BankNo = no;
+		instance.m_BankNo = no;
 	}
 
 	/// <summary>
@@ -95,7 +81,7 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static void SetCategoryVolume(SoundCategory category, float volume)
 	{
-		SoundManager sm = Instance;
+		SoundManager sm = instance;
 		sm.m_CategoryVolume[(int)category].Set(volume, 0f);
 		foreach (Channel ch in sm.m_Channels) {
 			if (ch.isBusy) sm.Apply(ch);
@@ -122,7 +108,7 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static void StartSound(int id, float pan, float volume)
 	{
-		SoundManager sm = Instance;
+		SoundManager sm = instance;
 		SoundCategory category = id < BGMIdEnd ? SoundCategory.BGM : SoundCategory.SE;
 		if (category == SoundCategory.BGM) {
 			StopCategories(1u << (int)SoundCategory.BGM, 0f);
@@ -163,9 +149,8 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public static void PauseAll(bool pause, uint mask)
 	{
-		if (!s_Instance) return;
-		foreach (Channel ch in s_Instance.m_Channels) {
-			if ((mask & (1u << (int)ch.m_Category)) == 0) continue;
+		foreach (Channel ch in instance.m_Channels) {
+			if (!ch.In(mask)) continue;
 			if (pause && !ch.m_Paused && ch.m_Source.isPlaying) {
 				ch.m_Source.Pause();
 				ch.m_Paused = true;
@@ -181,6 +166,7 @@ public class SoundManager : MonoBehaviour
 	//---------------------------------------------------------
 	void Awake()
 	{
+		DontDestroyOnLoad(this);
 		foreach (SoundVolume v in m_CategoryVolume) v.Set(1f, 0f);
 	}
 
@@ -203,9 +189,8 @@ public class SoundManager : MonoBehaviour
 
 	static void StopCategories(uint mask, float seconds)
 	{
-		if (!s_Instance) return;
-		foreach (Channel ch in s_Instance.m_Channels) {
-			if (!ch.isBusy || (mask & (1u << (int)ch.m_Category)) == 0) continue;
+		foreach (Channel ch in instance.m_Channels) {
+			if (!ch.isBusy || !ch.In(mask)) continue;
 			if (seconds <= 0f) {
 				Stop(ch);
 			} else {

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// Set or add one part of a transform's position, local position, local scale or local Euler
+/// angles, leaving the other parts alone.
+/// </summary>
 public static class TransformExtension {
 	public static void SetPosX(this Transform t, float v) { Vector3 p = t.position; p.x = v; t.position = p; }
 	public static void SetPosY(this Transform t, float v) { Vector3 p = t.position; p.y = v; t.position = p; }

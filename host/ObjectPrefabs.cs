@@ -1,0 +1,256 @@
+// The stage prefabs of the object system: enemies, enemy shots, items and effects, made with
+// EngineHost.CreatePrefab under the names the code and the stage scripts pass to ObjGen. Art is
+// blank; each prefab carries the values its script would set (HP, rects, attributes, speeds), and
+// the few that wait on a script to end get a short one.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Script commands (the format ObjAnm reads).
+	const int CmdEnd = 0;
+	const int CmdWait = 15;
+	const int CmdObj = 17;
+	const int CmdObj2 = 256;
+
+	/// <summary>
+	/// Adds every object prefab to the stage's PrefabCollect.
+	/// </summary>
+	public static void AddObjectPrefabs(PrefabCollect pc)
+	{
+		List<GameObject> list = new List<GameObject>(pc.m_Prefabs ?? new GameObject[0]);
+
+		// Enemies.
+		list.Add(Enemy<wgObjEnSt2F>("ObjEnSt2F", 3, 24, 24).gameObject);
+		list.Add(Enemy<wgObjEnSt2G>("ObjEnSt2G", 3, 24, 24).gameObject);
+		list.Add(Enemy<wgObjEnSt2H>("ObjEnSt2H", 4, 24, 32).gameObject);
+		list.Add(Enemy<wgObjEnSt3C>("ObjEnSt3C", 8, 32, 32).gameObject);
+		list.Add(Enemy<wgObjEnSt3D>("ObjEnSt3D", 4, 32, 16).gameObject);
+		list.Add(Enemy<wgObjEnSt4A>("ObjEnSt4A", 2, 16, 32).gameObject);
+		list.Add(Enemy<wgObjEnSt6_1D>("ObjEnSt6_1D", 6, 32, 32).gameObject);
+		list.Add(Enemy<wgObjEnSt7A>("ObjEnST7A", 4, 24, 24).gameObject);
+		list.Add(Enemy<wgObjEnSt7ShipA>("ObjEnSt7ShipA", 12, 64, 32).gameObject);
+		list.Add(Enemy<wgObjEnSt7ShipC7Agen>("ObjEnSt7ShipC7Agen", 4, 24, 24).gameObject);
+		list.Add(Enemy<wgObjEnSt8Boss>("ObjEnSt8Boss", 200, 32, 48, wgObjCharacter.AtbBit.Boss).gameObject);
+		wgObjEnSt8D st8d = Enemy<wgObjEnSt8D>("ObjEnSt8D", 10, 32, 32);
+		Palette(st8d.gameObject, wgObjPaletteAnm.MODE.St8_3);
+		list.Add(st8d.gameObject);
+
+		wgObjEnSt7Scroll scroll = Enemy<wgObjEnSt7Scroll>("ObjEnSt7Scroll", 1, 0, 0, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Map);
+		scroll.m_ScrollSpd = new Vector3(0, -1, 0);
+		scroll.m_ScrollSpdMax = new Vector3(0, -256, 0);
+		list.Add(scroll.gameObject);
+		wgObjEnSt7NapGake gake = Enemy<wgObjEnSt7NapGake>("ObjEnSt7NapGake", 1, 0, 0, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Map);
+		gake.ScrollDummy = Part("ScrollDummy", gake.gameObject);
+		list.Add(gake.gameObject);
+
+		list.Add(Boss3());
+		list.Add(Boss4());
+		list.Add(Ship7C());
+
+		// Enemy shots. The falling shots attack for 16 steps after landing, then go; the drifting
+		// ones last 60 steps.
+		wgObjCharacter.AtbBit noHit = wgObjCharacter.AtbBit.Lasso | wgObjCharacter.AtbBit.Player;
+		wgObjEnSt3CShot cshot = Enemy<wgObjEnSt3CShot>("ObjEnST3CShot", 1, 8, 8, noHit);
+		cshot.m_AtkRect = new Rect(0, 0, 8, 8);
+		Script(cshot, new int[0], null, null, null, Vanish(60));
+		list.Add(cshot.gameObject);
+		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnST3DBossShot", 5, 0).gameObject);
+		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnDynamite", 5, 0).gameObject);
+		list.Add(Falling<wgObjEnSt3DShot>("ObjEnSt3DShot", 5, 0).gameObject);
+		wgObjEnSt8BossShot up = Falling<wgObjEnSt8BossShot>("ObjEnSt8BossShot", 6, 4f);
+		// Step 5 comes back down.
+		Script(up, new int[0], null, null, null, null, Fall(-4f), Vanish(16));
+		list.Add(up.gameObject);
+		list.Add(Enemy<wgObjEnShotNormal>("ObjEnShotNormal", 1, 6, 6, noHit).gameObject);
+		wgObjEnShotNormal bossShot = Enemy<wgObjEnShotNormal>("ObjEnST3BossShot", 1, 6, 6, noHit);
+		// Held by the boss for 30 steps, then dropped.
+		Script(bossShot, new int[0], null, null, null, Concat(new int[]{ CmdWait, 30 }, Fall(-3f)), null);
+		list.Add(bossShot.gameObject);
+		foreach (GameObject go in list)
+		{
+			wgObjEnemy shot = go.GetComponent<wgObjEnShot>();
+			if (shot && shot.m_AtkRect.width == 0) { shot.m_AtkRect = new Rect(0, 0, 8, 8); }
+		}
+
+		// Items.
+		list.Add(Enemy<wgObjItem>("ObjItem", 1, 16, 16, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot).gameObject);
+		wgObjItemBill bill = Enemy<wgObjItemBill>("ObjItemBill", 1, 16, 8, wgObjCharacter.AtbBit.Clear);
+		list.Add(bill.gameObject);
+		list.Add(Enemy<wgObjItemCollBag>("ObjItemCollBag", 1, 24, 24, wgObjCharacter.AtbBit.Clear).gameObject);
+		list.Add(Enemy<wgObjItemCarrier>("ObjItemCarrier", 4, 32, 24).gameObject);
+
+		// Effects.
+		list.Add(Effect<wgObjEffOld>("ObjEffOld").gameObject);
+		list.Add(Effect<wgObjEffNew>("ObjEffNew").gameObject);
+		list.Add(Effect<wgObjEffFlash>("ObjEffFlash").gameObject);
+		list.Add(Effect<wgObjEffTileLight>("ObjEffTileLight").gameObject);
+		list.Add(Effect<wgObjEnSt7ShipEff>("ObjEnSt7ShipEff").gameObject);
+		list.Add(Effect<wgObjEffYakyou>("ObjEffYakyou").gameObject);
+		wgObjParticle particle = Effect<wgObjParticle>("ObjEffParticle");
+		particle.gameObject.AddComponent<ParticleSystem>();
+		list.Add(particle.gameObject);
+
+		pc.m_Prefabs = list.ToArray();
+	}
+
+	static T Effect<T>(string name) where T : wgObjEffect
+	{
+		GameObject go = EngineHost.CreatePrefab(name);
+		MeshRenderer mr = go.AddComponent<MeshRenderer>();
+		mr.material = Mat();
+		SFCGSpriteRenderer sr = go.AddComponent<SFCGSpriteRenderer>();
+		sr.m_Renderer = mr;
+		T obj = go.AddComponent<T>();
+		obj.m_SpriteRenderer = sr;
+		return obj;
+	}
+
+	static T Enemy<T>(string name, float hp, int w, int h, wgObjCharacter.AtbBit atb = wgObjCharacter.AtbBit.Init) where T : wgObjEnemy
+	{
+		T obj = Effect<T>(name);
+		obj.m_HP = hp;
+		obj.m_AtbBit = atb;
+		obj.m_BBoxRect = new Rect(0, h / 2, w, h);
+		if (w > 0 && h > 0)
+		{
+			obj.m_DefRectArray = new Rect[] { new Rect(0, h / 2, w, h) };
+		}
+		return obj;
+	}
+
+	// A shot that falls by gravity (or flies at startSpd) and vanishes 16 steps after landing in
+	// step landStep.
+	static T Falling<T>(string name, int landStep, float startSpd) where T : wgObjEnShot
+	{
+		T obj = Enemy<T>(name, 1, 8, 8, wgObjCharacter.AtbBit.Lasso | wgObjCharacter.AtbBit.Player);
+		obj.m_Spd = new Vector3(0, startSpd, 0);
+		obj.m_Acc = new Vector3(0, -0.0625f, 0);
+		int[][] anims = new int[landStep + 1][];
+		anims[0] = new int[0];
+		anims[landStep] = Vanish(16);
+		Script(obj, anims);
+		return obj;
+	}
+
+	static GameObject Part(string name, GameObject parent)
+	{
+		GameObject go = EngineHost.CreatePrefab(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static T PartObj<T>(string name, GameObject parent, float hp) where T : wgObjEnemy
+	{
+		T obj = Enemy<T>(name, hp, 16, 16);
+		obj.transform.parent = parent.transform;
+		return obj;
+	}
+
+	static void Palette(GameObject go, wgObjPaletteAnm.MODE mode)
+	{
+		wgObjPaletteAnm pal = go.AddComponent<wgObjPaletteAnm>();
+		pal.m_Mode = mode;
+		pal.m_SorceTex = Tex();
+		pal.m_TargetTex = new RenderTexture(1, 1, 0);
+		pal.m_WhiteTex = Tex();
+		pal.m_SFCPalDrawTextureShader = Shader.Find("Blank");
+	}
+
+	// Stage 3 boss: a body and a two-link tail, with the palette animation.
+	static GameObject Boss3()
+	{
+		wgObjEnSt3Boss boss = Enemy<wgObjEnSt3Boss>("ObjEnSt3Boss", 400, 64, 64, wgObjCharacter.AtbBit.Boss);
+		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St3_Boss);
+		wgObjEnemy body = PartObj<wgObjEnemy>("Body", boss.gameObject, 1);
+		body.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
+		boss.m_ObjBody = body;
+		GameObject prev = boss.gameObject;
+		for (int i = 0; i < 2; i++)
+		{
+			wgObjEnSt3BossTail tail = PartObj<wgObjEnSt3BossTail>("Tail" + i, boss.gameObject, 1);
+			tail.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
+			tail.m_ObjPrev = prev;
+			tail.m_ObjBoss = boss;
+			tail.m_TailAnm = 4;
+			prev = tail.gameObject;
+		}
+		return boss.gameObject;
+	}
+
+	// Stage 4 boss: two legs, a head and two hands, with the palette animation.
+	static GameObject Boss4()
+	{
+		wgObjEnSt4Boss boss = Enemy<wgObjEnSt4Boss>("ObjEnSt4Boss", 300, 64, 64, wgObjCharacter.AtbBit.Boss);
+		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St4_Boss);
+		wgObjEnSt4BossAshi legL = PartObj<wgObjEnSt4BossAshi>("AshiL", boss.gameObject, 1);
+		wgObjEnSt4BossAshi legR = PartObj<wgObjEnSt4BossAshi>("AshiR", boss.gameObject, 1);
+		legR.m_DFlagHRev = true;
+		foreach (wgObjEnSt4BossAshi leg in new[] { legL, legR })
+		{
+			leg.m_ObjBoss = boss;
+			leg.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
+		}
+		boss.m_ObjAshiL = legL;
+		boss.m_ObjAshiR = legR;
+		boss.m_ObjHead = Effect<wgObjEffect>("Head");
+		boss.m_ObjHead.transform.parent = boss.transform;
+		boss.m_ObjHandL = Effect<wgObjEffect>("HandL");
+		boss.m_ObjHandL.transform.parent = boss.transform;
+		boss.m_ObjHandR = Effect<wgObjEffect>("HandR");
+		boss.m_ObjHandR.transform.parent = boss.transform;
+		return boss.gameObject;
+	}
+
+	// Stage 7 ship with two guns, with the palette animation.
+	static GameObject Ship7C()
+	{
+		wgObjEnSt7ShipC ship = Enemy<wgObjEnSt7ShipC>("ObjEnSt7ShipC", 60, 128, 48, wgObjCharacter.AtbBit.Boss);
+		Palette(ship.gameObject, wgObjPaletteAnm.MODE.St7_3BossOff);
+		ship.m_ObjGun = new wgObjEnSt7ShipCGun[2];
+		for (int i = 0; i < 2; i++)
+		{
+			wgObjEnSt7ShipCGun gun = PartObj<wgObjEnSt7ShipCGun>("Gun" + i, ship.gameObject, 8);
+			gun.m_St7ShipC = ship;
+			gun.transform.localPosition = new Vector3(i == 0 ? -32 : 32, -16, -1);
+			ship.m_ObjGun[i] = gun;
+		}
+		return ship.gameObject;
+	}
+
+	// Gives the object an animation table: anims[n] is animation n (null for an empty one).
+	static void Script(wgObjBase obj, params int[][] anims)
+	{
+		List<int> buf = new List<int>{ 0, 2 * 4 };
+		int code = 2 + anims.Length;
+		List<int> body = new List<int>();
+		for (int i = 0; i < anims.Length; i++)
+		{
+			buf.Add((code + body.Count) * 4);
+			body.AddRange(anims[i] ?? new int[0]);
+			body.Add(CmdEnd);
+		}
+		buf.AddRange(body);
+		AnmIntArray data = ScriptableObject.CreateInstance<AnmIntArray>();
+		data.m_IntBuf = buf.ToArray();
+		obj.m_AnmData = data;
+		obj.m_AnmTblNum = 1;
+	}
+
+	static int F(float v) { return BitConverter.ToInt32(BitConverter.GetBytes(v), 0); }
+
+	// Sets the y speed (objcmd2 1).
+	static int[] Fall(float spd) { return new int[]{ CmdObj2, 1, F(spd) }; }
+
+	// Waits n steps, then releases (objcmd 4).
+	static int[] Vanish(int n) { return new int[]{ CmdWait, n, CmdObj, 4, 0 }; }
+
+	static int[] Concat(int[] a, int[] b)
+	{
+		int[] r = new int[a.Length + b.Length];
+		a.CopyTo(r, 0);
+		b.CopyTo(r, a.Length);
+		return r;
+	}
+}

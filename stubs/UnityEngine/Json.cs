@@ -1,0 +1,81 @@
+// A plain stand-in for the Unity engine, written from the calls that src/ (its save file) and the host
+// (the data assets) make: JsonUtility over System.Text.Json, on the fields the engine serializes
+// (public and [SerializeField] ones, nested [Serializable] classes and structs, arrays and lists).
+// References to engine objects are left out. OnAfterDeserialize is left to the caller.
+using System;
+using System.Reflection;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+
+namespace UnityEngine
+{
+	public static class JsonUtility
+	{
+		static readonly JsonSerializerOptions s_Compact = MakeOptions(false), s_Pretty = MakeOptions(true);
+
+		static JsonSerializerOptions MakeOptions(bool pretty)
+		{
+			DefaultJsonTypeInfoResolver resolver = new DefaultJsonTypeInfoResolver();
+			resolver.Modifiers.Add(FieldsOnly);
+			return new JsonSerializerOptions
+			{
+				TypeInfoResolver = resolver,
+				WriteIndented = pretty,
+				IndentSize = 4,
+				Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
+				ReadCommentHandling = JsonCommentHandling.Skip,
+				AllowTrailingCommas = true,
+				NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals,
+			};
+		}
+
+		static void FieldsOnly(JsonTypeInfo info)
+		{
+			if( info.Kind != JsonTypeInfoKind.Object ) { return; }
+			info.Properties.Clear();
+			foreach( FieldInfo f in Serial.Fields(info.Type) )
+			{
+				if( Serial.IsObjectRef(f.FieldType) ) { continue; }
+				FieldInfo field = f;
+				JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
+				p.Get = o => field.GetValue(o);
+				p.Set = (o, v) => field.SetValue(o, v);
+				info.Properties.Add(p);
+			}
+			if( info.CreateObject == null && !info.Type.IsAbstract && !info.Type.IsInterface )
+			{
+				Type t = info.Type;
+				info.CreateObject = () => Serial.New(t);
+			}
+		}
+
+		public static string ToJson(object obj) { return ToJson(obj, false); }
+
+		public static string ToJson(object obj, bool prettyPrint)
+		{
+			if( obj == null ) { return ""; }
+			return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Compact);
+		}
+
+		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Compact); }
+
+		/// Sets the fields the JSON names; the others keep their values.
+		public static void FromJsonOverwrite(string json, object objectToOverwrite)
+		{
+			using( JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }) )
+			{
+				FieldInfo[] fields = Serial.Fields(objectToOverwrite.GetType());
+				foreach( JsonProperty prop in doc.RootElement.EnumerateObject() )
+				{
+					foreach( FieldInfo f in fields )
+					{
+						if( f.Name != prop.Name || Serial.IsObjectRef(f.FieldType) ) { continue; }
+						f.SetValue(objectToOverwrite, prop.Value.Deserialize(f.FieldType, s_Compact));
+						break;
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,350 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// The players and the stage scenes as the program runs them: a stage booted through its
+/// builder with its script, pad input, shots, items, lives, game over and continue, the bar,
+/// the scroll and the title-demo replay.
+public class PlayerTests
+{
+	//---------------------------------------------------------
+	// helpers
+	//---------------------------------------------------------
+	const string Shot = "Z";
+
+	static void Start( string scene, params GameMain.ChrIndex[] chr )
+	{
+		TestSetup.Fresh();
+		GameMain.m_StartPlayerNum = chr.Length;
+		for( int i = 0; i < chr.Length; i++ ){ GameMain.GetPlayerInfo( i ).m_ChrIndex = chr[ i ]; }
+		GameMain.InitGame();
+		EngineHost.Boot( scene );
+		// The script fades in and then makes the pad active.
+		Frames( 40 );
+	}
+
+	static void Frames( int n, params string[] held )
+	{
+		for( int i = 0; i < n; i++ )
+		{
+			EngineHost.ClearInput();
+			foreach( string h in held )
+			{
+				KeyCode key;
+				if( h == "Right" ){ EngineHost.SetAxis( "Horizontal", 1f ); }
+				else if( h == "Left" ){ EngineHost.SetAxis( "Horizontal", -1f ); }
+				else if( h == "Up" ){ EngineHost.SetAxis( "Vertical", 1f ); }
+				else if( Enum.TryParse( h, out key ) ){ EngineHost.SetKey( key, true ); }
+				else { EngineHost.SetButton( h, true ); }
+			}
+			EngineHost.Frame();
+		}
+	}
+
+	static wgObjPlayer Pl( int i ) { return GameMain.GetPlayer( i ); }
+	static GameMain.PlayerInfo Info( int i ) { return GameMain.GetPlayerInfo( i ); }
+	static string Log() { return TestSetup.Log.ToString(); }
+
+	/// An enemy of the stage's prefabs put with its defence rect on the player's cursor.
+	static wgObjEnemy EnemyAtCursor( string prefab, int i = 0 )
+	{
+		Vector3 pos = Pl( i ).m_ObjCurosr.transform.position;
+		GameObject go = GameMain._GameMain.ObjGen( prefab, pos, 0 );
+		wgObjEnemy en = go.GetComponent<wgObjEnemy>();
+		go.transform.position = pos - new Vector3( 0, en.m_DefRectArray[ 0 ].y, 0 );
+		return en;
+	}
+
+	//---------------------------------------------------------
+	// jobs
+	//---------------------------------------------------------
+
+	[Fact]
+	public void Stage_StartsThreePlayersAtTheirSlotsWithBarsAndTheScriptsEnemies()
+	{
+		Start( "Stage2_1", GameMain.ChrIndex.Clint, GameMain.ChrIndex.Annie, GameMain.ChrIndex.Bullet );
+
+		Assert.Equal( 3, GameMain.GetPlayerNum() );
+		Assert.Equal( new float[]{ 0, 80, -80 }, new float[]{ Pl( 0 ).transform.position.x, Pl( 1 ).transform.position.x, Pl( 2 ).transform.position.x } );
+		Assert.Equal( StageRoot.Ground, (int)Pl( 1 ).transform.position.y );
+		Assert.Equal( 2, GameMain.GetGameRank() );
+		Assert.True( GameMain.ChkPadActive() );
+		Assert.False( GameMain._GameMain.m_BarBase.GetBarPlayer( 3 ).gameObject.activeSelf );
+		Assert.Contains( "text \"00000000\"", Log() );
+		Assert.True( wgObjSys.GetIDCount( 100 ) > 0 );
+	}
+
+	[Fact]
+	public void Shooting_HitsTheEnemyUnderTheCursor_FillsTheGatlingGauge_AndTheCursorMovesWithThePad()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		wgObjEnemy en = EnemyAtCursor( "ObjEnSt6_1D" );
+		float hp = en.m_HP;
+
+		Frames( 14, Shot );
+
+		Assert.True( en == null || en.m_HP < hp );
+		Assert.True( Info( 0 ).m_GatlingVal > 0 );
+
+		float y = Pl( 0 ).m_ObjCurosr.transform.position.y;
+		Frames( 5, Shot, "Up" );
+		Assert.Equal( y + 20, Pl( 0 ).m_ObjCurosr.transform.position.y, 3 );
+		// Standing still while shooting.
+		Assert.Equal( 0, Pl( 0 ).transform.position.x );
+	}
+
+	[Fact]
+	public void Items_TouchingAGunPickupGivesTheGun_WhoseBulletsRunOutBackToNormal()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Annie );
+		GameObject go = GameMain._GameMain.ObjGen( "ObjItem", Pl( 0 ).transform.position + new Vector3( 0, 16, 0 ), 0 );
+		go.GetComponent<wgObjItem>().m_ItemType = ItemType.PowMGun;
+
+		Frames( 30 );
+		Assert.Equal( wgObjPlayer.GunType.MGun, Pl( 0 ).GetGun() );
+		Assert.Equal( 50, Info( 0 ).m_Bullet );
+		Assert.Equal( 1, GameMain.m_StageItemBonus );
+		Assert.Contains( "text \"MGun 50\"", Log() );
+
+		// MGun fires every 3 steps: 50 shots take 150.
+		Frames( 140, Shot );
+		Assert.Equal( wgObjPlayer.GunType.MGun, Pl( 0 ).GetGun() );
+		Frames( 20, Shot );
+		Assert.Equal( wgObjPlayer.GunType.Normal, Pl( 0 ).GetGun() );
+		Assert.Equal( 0, Info( 0 ).m_Bullet );
+	}
+
+	[Fact]
+	public void StageClear_WhenTheTimeRunsOut_MarksTheStage_AddsTheClearBonus_AndGoesToStageSelect()
+	{
+		TestSetup.Fresh();
+		GameMain.m_StageClearBonus = 30000;
+		GameMain.m_StartPlayerNum = 1;
+		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
+		GameMain.InitGame();
+		EngineHost.Boot( "Stage1_1" );
+		Frames( 40 );
+		GameMain.SetGameTimer( 0.01f );
+
+		Frames( 600 );
+
+		Assert.True( GameMain.isStageClear[ 0 ] );
+		Assert.Equal( 1, GameMain.m_StageClearCount );
+		Assert.Equal( 30000, (int)Info( 0 ).m_Score );
+		Assert.Contains( "scene loaded StageSelect", Log() );
+	}
+
+	[Fact]
+	public void TitleDemo_PlaysTheRecordedInput_AndAnyKeyGoesBackToTitle()
+	{
+		TestSetup.Fresh();
+		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
+		Info( 1 ).m_ChrIndex = GameMain.ChrIndex.Annie;
+		GameMain.InitGame();
+		GameMain.isTitleDemo = true;
+		Title.m_DemoNum = 1;
+		EngineHost.Boot( "Stage2_1" );
+
+		Frames( 75 );
+		// Replay 1: player 1 walks right on steps 40..69, player 2 left.
+		Assert.True( Pl( 0 ).transform.position.x > -40 + 20 );
+		Assert.True( Pl( 1 ).transform.position.x < 40 - 20 );
+
+		Frames( 1, "Left" );
+		Frames( 120 );
+		Assert.Contains( "scene loaded Title", Log() );
+	}
+
+	[Fact]
+	public void Pause_StartOpensTheMenuAndHoldsTheStage()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		Frames( 1, "Start" );
+		Frames( 10 );
+		Assert.Contains( "scene loaded MainMenu", Log() );
+
+		Frames( 30, "Right" );
+		Assert.Equal( 0, Pl( 0 ).transform.position.x );
+	}
+
+	//---------------------------------------------------------
+	// rules
+	//---------------------------------------------------------
+
+	[Fact]
+	public void Hits_CostALife_GiveInvincibilityAfterTheRestart_AndTheLastOneStartsTheContinueOffer()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		wgObjPlayer pl = Pl( 0 );
+		Info( 0 ).m_Zanki = new ScrambleInt( 1 );
+
+		pl.SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Assert.True( pl.ChkFlag( wgObjPlayer.Flag.Dead ) );
+		Assert.False( GameMain.m_isNoMiss );
+		Frames( 95 );
+		Assert.False( pl.ChkFlag( wgObjPlayer.Flag.Dead ) );
+		Assert.Equal( 0, (int)Info( 0 ).m_Zanki );
+		Assert.False( Info( 0 ).isGameOver );
+
+		// Invincible for a while after coming back.
+		pl.SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Assert.False( pl.ChkFlag( wgObjPlayer.Flag.Dead ) );
+		Frames( 120 );
+
+		pl.SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Frames( 70 );
+		Assert.True( Info( 0 ).isGameOver );
+		Assert.Contains( "text \"CONTINUE 9\"", Log() );
+	}
+
+	[Fact]
+	public void GameOver_OfTwoPlayers_ComesOnlyWhenTheSharedStockIsGoneForBoth()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint, GameMain.ChrIndex.Dolis );
+		GameMain.m_TotalPlayerStock = new ScrambleInt( 1 );
+
+		Pl( 0 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Pl( 1 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Frames( 70 );
+		Assert.Equal( 0, (int)GameMain.m_TotalPlayerStock );
+		Assert.True( Info( 0 ).isGameOver ^ Info( 1 ).isGameOver );
+		Assert.False( GameMain.ChkGameOverAll() );
+
+		// Past the restart and its invincibility.
+		Frames( 220 );
+		wgObjPlayer alive = Info( 0 ).isGameOver ? Pl( 1 ) : Pl( 0 );
+		alive.SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Frames( 70 );
+		Assert.True( GameMain.ChkGameOverAll() );
+		Assert.Contains( "text \"CONTINUE 9\"", Log() );
+	}
+
+	[Fact]
+	public void Continue_Yes_ClearsTheScoresAndGoesBackToPlayerSelect()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Bullet );
+		Pl( 0 ).AddScore( 1234 );
+		Info( 0 ).m_Zanki = new ScrambleInt( 0 );
+		Pl( 0 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Frames( 70 );
+
+		Frames( 1, Shot );
+		Frames( 40 );
+
+		Assert.True( GameMain.m_isContinue );
+		Assert.Equal( 0, (int)Info( 0 ).m_Score );
+		Assert.Contains( "scene loaded PlayerSelectSingle", Log() );
+	}
+
+	[Fact]
+	public void Continue_No_EntersTheScoreAndGoesToThankYouThenTitle()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		Pl( 0 ).AddScore( 4321 );
+		Info( 0 ).m_Zanki = new ScrambleInt( 0 );
+		Pl( 0 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
+		Frames( 70 );
+
+		Frames( 1, "Right" );
+		Frames( 1 );
+		Assert.Contains( "text \" YES >NO\"", Log() );
+		Frames( 1, Shot );
+		Frames( 600 );
+
+		Assert.False( GameMain.m_isContinue );
+		Assert.Equal( 4321, Common.m_SaveData.m_ScoreEntry[ 0 * 4 + 0 ].m_Score );
+		Assert.Contains( "scene loaded ThankYouForPlaying", Log() );
+		Assert.Contains( "scene loaded Title", Log() );
+	}
+
+	[Fact]
+	public void Score_GivesAnExtraLifePerHundredThousand_ToTheOwnStockAloneAndTheSharedStockInMulti()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		int stock = (int)Info( 0 ).m_Zanki;
+		Pl( 0 ).AddScore( 95000 );
+		Assert.Equal( stock, (int)Info( 0 ).m_Zanki );
+		Pl( 0 ).AddScore( 115000 );
+		Assert.Equal( stock + 2, (int)Info( 0 ).m_Zanki );
+		Assert.Contains( "sound 49171", Log() );
+
+		Start( "Stage1_1", GameMain.ChrIndex.Clint, GameMain.ChrIndex.Annie );
+		Pl( 1 ).AddScore( 60000 );
+		Pl( 0 ).AddScore( 60000 );
+		Assert.Equal( 4, (int)GameMain.m_TotalPlayerStock );
+		Assert.Equal( 120000, (int)GameMain.m_TotalScore );
+	}
+
+	[Fact]
+	public void Bomb_UsesOneAndHitsTheEnemies_ButNotWithoutBombsLeft()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		wgObjEnemy en = EnemyAtCursor( "ObjEnSt6_1D" );
+		en.m_HP = 100;
+
+		Frames( 1, "C" );
+		Frames( 25 );
+		Assert.Equal( 2, Info( 0 ).m_Bomb );
+		Assert.Equal( 90, en.m_HP );
+
+		Info( 0 ).m_Bomb = 0;
+		Frames( 1, "C" );
+		Frames( 25 );
+		Assert.Equal( 90, en.m_HP );
+	}
+
+	[Fact]
+	public void Lasso_StunsWhatItCatches_AndImmuneEnemiesAreLeftAlone()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Annie );
+		wgObjEnemy en = EnemyAtCursor( "ObjEnSt6_1D" );
+		wgObjEnemy immune = EnemyAtCursor( "ObjEnSt6_1D" );
+		immune.SetAtb( wgObjCharacter.AtbBit.Lasso );
+
+		Frames( 1, "X" );
+		Frames( 10 );
+
+		Assert.True( en.m_Shibire > 0 );
+		Assert.Equal( 0, immune.m_Shibire );
+	}
+
+	[Fact]
+	public void Gatling_StartsWhenTheGaugeIsFull_AndEndsWhenItDrains()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		Pl( 0 ).AddGatling( GameMain.DGatlingPix );
+		Assert.True( Info( 0 ).isGatlingMode );
+
+		// 40 steps of the burst, then 0.1 a step for 560 steps.
+		Frames( 700 );
+		Assert.False( Info( 0 ).isGatlingMode );
+		Assert.Equal( 0, Info( 0 ).m_GatlingVal );
+	}
+
+	[Fact]
+	public void Scroll_FollowsThePlayer_AndIsClampedToTheMap()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		Frames( 200, "Right" );
+
+		float limit = ( StageRoot.MapW - GameMain.ScrW ) * 0.5f;
+		Assert.Equal( -limit, GameMain._GameMain.m_ScrollPos.x );
+		Assert.Equal( limit, GameMain.GetSubCamera().transform.position.x );
+		Assert.True( Pl( 0 ).transform.position.x <= limit + GameMain.ScrW / 2 );
+	}
+
+	[Fact]
+	public void Background_BreaksACellOnlyWhileItIsADamageMap()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
+		Vector3 pos = new Vector3( 8, StageRoot.Ground + 8, 0 );
+		Assert.Equal( 0, GameMain.BGBreak( pos, Pl( 0 ) ) );
+
+		StageRoot._StageRoot.AddDamageMap( GameMain._GameMain._BGArray[ 0 ] );
+		Assert.Equal( 0, GameMain.BGBreak( pos, Pl( 0 ) ) );
+		Assert.Equal( 0, GameMain.BGBreak( pos, Pl( 0 ) ) );
+		Assert.Equal( 1, GameMain.BGBreak( pos, Pl( 0 ) ) );
+		Assert.Equal( 0, GameMain.BGBreak( pos, Pl( 0 ) ) );
+		Assert.Equal( 100, (int)Info( 0 ).m_Score );
+	}
+}
