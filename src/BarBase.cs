@@ -37,7 +37,6 @@ public class BarBase : MonoBehaviour {
 	/// </summary>
 	public void SetStageFade( int Type, float Val )
 	{
-		if( !m_Fade ){ return; }
 		float c = Type == 0 ? 0.0f : 1.0f;
 		m_Fade.material.color = new Color( c, c, c, Val );
 		m_Fade.enabled = Val > 0.0f;
@@ -45,15 +44,14 @@ public class BarBase : MonoBehaviour {
 
 	public void AllReflesh()
 	{
-		if( m_TimerText ){
-			m_TimerText.m_Text = ( (int)System.Math.Ceiling( m_Timer ) ).ToString( "00" );
-			m_TimerText.m_Atb = ( m_FlashTimer & 2 ) != 0 ? 1 : 0;
-		}
+		m_TimerText.m_Text = ( (int)System.Math.Ceiling( m_Timer ) ).ToString( "00" );
+		m_TimerText.m_Atb = ( m_FlashTimer & 2 ) != 0 ? 1 : 0;
 		if( m_FlashTimer > 0 ){
 			m_FlashTimer--;
 		}
 
-		if( GameMain.ChkStageClear() && !m_isClearBonus ){
+		// Once the stage script has marked the stage cleared (not at the end of an area).
+		if( GameMain.ChkStageClear() && GameMain.isStageClear[ GameMain._GameMain.m_StageIndex ] && !m_isClearBonus ){
 			m_isClearBonus = true;
 			if( !GameMain.isTitleDemo && GameMain.m_StageClearBonus > 0 ){
 				GameMain.AddBossScore( GameMain.m_StageClearBonus );
@@ -61,9 +59,7 @@ public class BarBase : MonoBehaviour {
 		}
 
 		for( int i = 0; i < m_BarPlayer.Length; i++ ){
-			if( m_BarPlayer[ i ] ){
-				m_BarPlayer[ i ].Reflesh();
-			}
+			m_BarPlayer[ i ].Reflesh();
 		}
 	}
 }

@@ -59,16 +59,10 @@ public class BarPlayer : MonoBehaviour {
 		m_StockText.m_Text = "x" + Stock;
 		m_BombText.m_Text = "B" + Info.m_Bomb;
 		m_BulletText.m_Text = Info.m_GunType == wgObjPlayer.GunType.Normal ? "--" : Info.m_GunType + " " + Info.m_Bullet;
-		if( m_GunSprite ){
-			m_GunSprite.m_SpriteNum = (int)Info.m_GunType;
-		}
-		if( m_FaceSprite ){
-			// Faces 96..99 in character order; the attribute row picks the expression.
-			m_FaceSprite.m_SpriteNum = 96 + (int)Info.m_ChrIndex - 1;
-			m_FaceSprite.m_Atb = Info.isGameOver ? (int)Face.Damage : (int)m_Face;
-		}
-		if( m_GatlingGauge ){
-			m_GatlingGauge.SetLocalSclX( Info.m_GatlingVal / GameMain.DGatlingPix );
-		}
+		m_GunSprite.m_SpriteNum = (int)Info.m_GunType;
+		// Faces 96..99 in character order; the attribute row picks the expression.
+		m_FaceSprite.m_SpriteNum = 96 + (int)Info.m_ChrIndex - 1;
+		m_FaceSprite.m_Atb = Info.isGameOver ? (int)Face.Damage : (int)m_Face;
+		m_GatlingGauge.SetLocalSclX( Info.m_GatlingVal / GameMain.DGatlingPix );
 	}
 }

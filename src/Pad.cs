@@ -16,8 +16,8 @@ public class Pad {
 	public void Update( int PadIndex, bool isReplay )
 	{
 		if( isReplay ){
-			m_Lev = GameMain._GameMain ? GameMain._GameMain.ReadReplayKeyLev( PadIndex ) : 0;
-			m_Trg = GameMain._GameMain ? GameMain._GameMain.ReadReplayKeyTrg( PadIndex ) : 0;
+			m_Lev = GameMain._GameMain.ReadReplayKeyLev( PadIndex );
+			m_Trg = GameMain._GameMain.ReadReplayKeyTrg( PadIndex );
 			return;
 		}
 

@@ -25,9 +25,7 @@ public class SFCGBGRenderer : MonoBehaviour {
 	{
 		Slot &= 255;
 		m_Palette[ Slot ] = Col;
-		if( m_Renderer ){
-			m_Renderer.material.SetColor( "_Pal" + Slot, Col );
-		}
+		m_Renderer.material.SetColor( "_Pal" + Slot, Col );
 	}
 
 	/// <summary>

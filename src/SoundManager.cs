@@ -19,10 +19,12 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		Cancel = 0x4050,
 	}
 
+#pragma warning disable CS8981	// the callers name it so
 	public enum e
 	{
 		CURSOR_OK = 0x4005,
 	}
+#pragma warning restore CS8981
 
 	const int BGMIdEnd = 0x1000;
 	const float SELength = 0.5f;		// seconds a blank effect clip lasts

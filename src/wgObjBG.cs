@@ -21,7 +21,7 @@ public class wgObjBG : wgObjBase {
 	/// </summary>
 	public int BreakCell( Vector3 WorldPos, wgObjPlayer Player, bool isScore, bool isForce )
 	{
-		if( !StageRoot._StageRoot || !StageRoot._StageRoot.m_DamageMap.Contains( this ) ){ return 0; }
+		if( !StageRoot._StageRoot.m_DamageMap.Contains( this ) ){ return 0; }
 
 		// The layer is centred on the background's x and stands on the ground line.
 		int cx = (int)System.Math.Floor( ( WorldPos.x - transform.position.x + m_Cols * m_CellW * 0.5f ) / m_CellW );

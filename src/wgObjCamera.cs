@@ -22,7 +22,6 @@ public class wgObjCamera : wgObjBase {
 
 	void Apply()
 	{
-		float x = GameMain._GameMain ? -GameMain._GameMain.m_ScrollPos.x : transform.position.x;
-		transform.position = new Vector3( x, m_BaseY + m_QuakeY, transform.position.z );
+		transform.position = new Vector3( -GameMain._GameMain.m_ScrollPos.x, m_BaseY + m_QuakeY, transform.position.z );
 	}
 }

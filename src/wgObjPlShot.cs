@@ -43,12 +43,10 @@ public class wgObjPlShot : wgObjCharacter {
 	void Hit()
 	{
 		Vector3 Pos = transform.position;
-		if( m_Player ){
-			int Count = m_Player.HitEnemies( wgObjSys.PROCESS_MOVE.Object, Pos, m_Size.x, m_Size.y, m_Damage, AtbBit.Shot );
-			Count += m_Player.HitEnemies( wgObjSys.PROCESS_MOVE.EnShot, Pos, m_Size.x, m_Size.y, m_Damage, AtbBit.Shot );
-			m_Player.AddGatling( Count );
-			GameMain.BGBreak( Pos, m_Player );
-		}
+		int Count = m_Player.HitEnemies( wgObjSys.PROCESS_MOVE.Object, Pos, m_Size.x, m_Size.y, m_Damage, AtbBit.Shot );
+		Count += m_Player.HitEnemies( wgObjSys.PROCESS_MOVE.EnShot, Pos, m_Size.x, m_Size.y, m_Damage, AtbBit.Shot );
+		m_Player.AddGatling( Count );
+		GameMain.BGBreak( Pos, m_Player );
 		if( m_TamakeshiRect.width > 0 ){
 			Vector3 TPos = Pos + new Vector3( m_TamakeshiRect.x, m_TamakeshiRect.y, 0 );
 			wgObjSys.CrawObject( wgObjSys.PROCESS_MOVE.EnShot, delegate( wgObjBase wgObj, object Data )

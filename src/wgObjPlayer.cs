@@ -118,14 +118,12 @@ public class wgObjPlayer : wgObjCharacter {
 	/// </summary>
 	public void LookOut()
 	{
-		BarPlayer Bar = GetBar();
-		if( Bar ){ Bar.SetFace( BarPlayer.Face.LookOut, 60 ); }
+		GetBar().SetFace( BarPlayer.Face.LookOut, 60 );
 	}
 
 	public void SetWindowSmile()
 	{
-		BarPlayer Bar = GetBar();
-		if( Bar ){ Bar.SetFace( BarPlayer.Face.Smile, 60 ); }
+		GetBar().SetFace( BarPlayer.Face.Smile, 60 );
 	}
 
 	/// <summary>
@@ -175,9 +173,7 @@ public class wgObjPlayer : wgObjCharacter {
 
 	protected BarPlayer GetBar()
 	{
-		BarBase Bar = GameMain.GetBarBase();
-		if( !Bar ){ return null; }
-		return Bar.GetBarPlayer( m_PlIndex );
+		return GameMain.GetBarBase().GetBarPlayer( m_PlIndex );
 	}
 
 	//--------------------------------
@@ -215,10 +211,8 @@ public class wgObjPlayer : wgObjCharacter {
 
 		UpdateGatling();
 
-		if( m_SpriteRenderer ){
-			// Blinks while invincible; hidden once out of the game.
-			m_SpriteRenderer.enabled = m_Step0 != (int)Step.GameOver && ( m_Muteki & 2 ) == 0;
-		}
+		// Blinks while invincible; hidden once out of the game.
+		m_SpriteRenderer.enabled = m_Step0 != (int)Step.GameOver && ( m_Muteki & 2 ) == 0;
 	}
 
 	void StepNormal()
@@ -292,17 +286,13 @@ public class wgObjPlayer : wgObjCharacter {
 		m_ShotTimer = _ShotRateTbl[ (int)Gun ];
 
 		Vector3 Pos = m_ObjCurosr.transform.position;
+		int Size = _ShotSizeTbl[ (int)Gun ];
 		GameObject go = ObjGen( m_ShotPrefab, Pos, (int)GameMain.DISP_PRI.PlShot );
-		if( go ){
-			wgObjPlShot Shot = go.GetComponent<wgObjPlShot>();
-			int Size = _ShotSizeTbl[ (int)Gun ];
-			Shot.SetShot( this, _ShotDmgTbl[ (int)Gun ], Size, Size );
-		}
+		go.GetComponent<wgObjPlShot>().SetShot( this, _ShotDmgTbl[ (int)Gun ], Size, Size );
 
-		GameObject yk = GameMain.GetPrefab( m_YakyouPrefab ) ? ObjGen( m_YakyouPrefab, transform.position + new Vector3( 0, 16, 0 ), 0 ) : null;
-		if( yk ){
-			yk.GetComponent<wgObjEffYakyou>().SetTarget( transform.position + new Vector3( DFlagHRev ? 24 : -24, 0, 0 ), Gun );
-		}
+		// The spent casing flies out behind.
+		GameObject yk = ObjGen( m_YakyouPrefab, transform.position + new Vector3( 0, 16, 0 ), 0 );
+		yk.GetComponent<wgObjEffYakyou>().SetTarget( transform.position + new Vector3( DFlagHRev ? 24 : -24, 0, 0 ), Gun );
 
 		if( !Info.isGatlingMode && Info.m_GunType != GunType.Normal ){
 			Info.m_Bullet--;
@@ -323,10 +313,8 @@ public class wgObjPlayer : wgObjCharacter {
 		if( Info.m_GatlingVal >= GameMain.DGatlingPix ){
 			Info.m_GatlingVal = GameMain.DGatlingPix;
 			Info.isGatlingMode = true;
-			if( m_ObjGatling ){
-				m_ObjGatling.transform.position = transform.position;
-				m_ObjGatling.StartGatlingMode();
-			}
+			m_ObjGatling.transform.position = transform.position;
+			m_ObjGatling.StartGatlingMode();
 		}
 	}
 
@@ -427,8 +415,7 @@ public class wgObjPlayer : wgObjCharacter {
 		GameMain.m_isNoMiss = false;
 		PlayerInfo().isGatlingMode = false;
 		SetGun( GunType.Normal, 0 );
-		BarPlayer Bar = GetBar();
-		if( Bar ){ Bar.SetFace( BarPlayer.Face.Damage, 60 ); }
+		GetBar().SetFace( BarPlayer.Face.Damage, 60 );
 		m_Timer = 60;
 		Step0Set( (int)Step.Miss );
 	}

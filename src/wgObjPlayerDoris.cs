@@ -55,9 +55,7 @@ public class wgObjPlayerDoris : wgObjPlayer {
 		Vector3 Pos = m_ObjCurosr.transform.position;
 		for( int i = 0; i < m_CurPos.Length; i++ ){
 			GameObject go = ObjGen( m_ShotPrefab, Pos + (Vector3)m_CurPos[ i ], (int)GameMain.DISP_PRI.PlShot );
-			if( go ){
-				go.GetComponent<wgObjPlShot>().SetShot( this, _ShotDmgTbl[ 0 ], _ShotSizeTbl[ 0 ], _ShotSizeTbl[ 0 ] );
-			}
+			go.GetComponent<wgObjPlShot>().SetShot( this, _ShotDmgTbl[ 0 ], _ShotSizeTbl[ 0 ], _ShotSizeTbl[ 0 ] );
 		}
 	}
 }

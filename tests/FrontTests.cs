@@ -26,6 +26,7 @@ public class FrontTests
 			case "Down": EngineHost.SetAxis( "Vertical", -1f ); break;
 			case "Left": EngineHost.SetAxis( "Horizontal", -1f ); break;
 			case "Right": EngineHost.SetAxis( "Horizontal", 1f ); break;
+			case "P2 Horizontal+": EngineHost.SetAxis( "P2 Horizontal", 1f ); break;
 			default: EngineHost.SetButton( name, true ); break;
 			}
 		}
@@ -54,14 +55,31 @@ public class FrontTests
 
 	static bool Loaded( string scene ) { return SceneManager.GetSceneByName( scene ).isLoaded; }
 
+	/// The ranking screen takes input again (its side sprite blinks only then).
+	static bool Ready( RankingMain main ) { return main.m_LR.m_SpriteNum != 0; }
+
 	static int Count( string text ) { return Log.Split( '\n' ).Count( l => l.Contains( text ) ); }
 
 	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	/// The caption and dialog texts while their panels are up (a panel is off while closed).
+	static string Caption()
+	{
+		Common c = Find<Common>();
+		return c.m_CaptionPanel.gameObject.activeSelf ? c.m_CaptionPanelText.text : null;
+	}
+
+	static string Dialog()
+	{
+		Common c = Find<Common>();
+		return c.m_DialogPanel.gameObject.activeSelf ? c.m_DialogPanelText.text : null;
+	}
 
 	/// Boots as the program does, skips the logos with Submit and waits for the title scene.
 	static void BootToTitle()
 	{
 		EngineHost.Boot( "MakerLogo" );
+		Wait( 1 );
 		for( int i = 0; i < 4; i++ ) { Press( "Submit" ); }
 		WaitFor( () => Loaded( "Title" ) );
 	}
@@ -140,7 +158,8 @@ public class FrontTests
 		Assert.Equal( 1, title.m_MainPanel[0].m_Atb );
 
 		Press( "Cancel" );
-		Assert.Contains( "text \"Quit the game?\"", Log );
+		Assert.Equal( "Quit the game?", Dialog() );
+		Wait( 10 );
 		Press( "Cancel" );
 		WaitFor( () => !Common.isDialogEnable() );
 		Wait( 2 );
@@ -149,6 +168,7 @@ public class FrontTests
 		Assert.False( EngineHost.QuitRequested );
 
 		Press( "Cancel" );
+		Wait( 10 );
 		Press( "Submit" );
 		WaitFor( () => EngineHost.QuitRequested, 120 );
 		Assert.Contains( " quit", Log );
@@ -207,6 +227,7 @@ public class FrontTests
 		BootToTitleMenu();
 		WaitFor( () => Loaded( "CutInOpDemo" ), 600 );
 		Assert.Equal( 1, Title.m_DemoNum );
+		Wait( 1 );
 		// Demo 1 pairs Clint and Annie.
 		Assert.Equal( GameMain.ChrIndex.Annie, GameMain.GetPlayerInfo( 1 ).m_ChrIndex );
 		Wait( 5 );
@@ -248,6 +269,7 @@ public class FrontTests
 		SinglePlayer( GameMain.ChrIndex.Non, 1, 0 );
 		GoTo( "PlayerSelectSingle" );
 		PlayerSelectSingle sel = Find<PlayerSelectSingle>();
+		Wait( 2 );
 		WaitFor( () => sel.m_Color.activeSelf );
 		Wait( 1 );
 		Press( "Left" );
@@ -273,6 +295,7 @@ public class FrontTests
 		GameMain.m_isContinue = continuing;
 		GoTo( "PlayerSelectSingle" );
 		PlayerSelectSingle sel = Find<PlayerSelectSingle>();
+		Wait( 2 );
 		WaitFor( () => sel.m_Color.activeSelf );
 		Wait( 1 );
 		Press( "Cancel" );
@@ -289,11 +312,11 @@ public class FrontTests
 		EngineHost.JoystickNames = new[] { "Pad 1" };
 		GoTo( "PlayerSelectMulti" );
 		PlayerSelectMulti sel = Find<PlayerSelectMulti>();
+		WaitFor( () => Caption() == "Connect 2 controllers to play with 2 players." );
 		Assert.False( sel.m_Player[2].m_MainObject.activeSelf );
-		WaitFor( () => Log.Contains( "Connect 2 controllers" ) );
 
 		EngineHost.JoystickNames = new[] { "Pad 1", "Pad 2" };
-		Press( "P2 Right" );
+		Press( "P2 Horizontal+" );
 		Step( "Submit" );			// player 1 confirms by holding Submit
 		Wait( 30 );
 		Assert.True( sel.m_Player[0].isSubmit() );
@@ -337,6 +360,7 @@ public class FrontTests
 		GameMain.m_StageClearCount = 1;
 		GoTo( "StageSelect" );
 		StageSelect sel = Find<StageSelect>();
+		Wait( 2 );
 		WaitFor( () => sel.m_SpriteMap[0].gameObject.activeSelf, 300 );
 		Wait( 1 );
 		// Angle 0: St3 in front, bonus 80000 after one clear.
@@ -386,7 +410,8 @@ public class FrontTests
 		WaitFor( () => Loaded( "Ranking" ) );
 		RankingMain main = Find<RankingMain>();
 		RankingBoard easy = main.m_RankingBoard[0];
-		WaitFor( () => easy.gameObject.activeSelf && easy.FadeSync() && easy.m_Panel[0].m_ScoreAscii.m_Text == "7000" );
+		WaitFor( () => Ready( main ) );
+		Assert.Equal( "7000", easy.m_Panel[0].m_ScoreAscii.m_Text );
 		Wait( 2 );
 		Assert.Equal( "P7", easy.m_Panel[0].m_NameAscii.m_Text );
 		Assert.Equal( "[ALL]", easy.m_TabAscii[0].m_Text );
@@ -404,7 +429,7 @@ public class FrontTests
 		Step( "P1 R1" );			// next board: SingleNormal, empty
 		Step();
 		RankingBoard normal = main.m_RankingBoard[1];
-		WaitFor( () => normal.gameObject.activeSelf && normal.FadeSync() );
+		WaitFor( () => Ready( main ) );
 		Assert.False( normal.m_Panel[0].gameObject.activeSelf );
 		Assert.Equal( "::::", normal.m_LocalPanel.m_ScoreAscii.m_Text );
 
@@ -419,15 +444,15 @@ public class FrontTests
 	{
 		TestSetup.Fresh( offline: true );
 		GoTo( "Ranking" );
-		WaitFor( () => Log.Contains( "text \"The online ranking could not be read." ), 300 );
+		WaitFor( () => Caption() == "The online ranking could not be read.\nOnly your own records are shown.", 300 );
 		Assert.True( RankingMain.m_NetworkSkip );
 		RankingMain main = Find<RankingMain>();
-		WaitFor( () => main.m_RankingBoard[0].FadeSync() && main.m_RankingBoard[0].gameObject.activeSelf );
+		WaitFor( () => Ready( main ) );
 		Wait( 2 );
 		// The next board loads without the network (and without an entry to read).
 		Step( "P1 R1" );
 		Step();
-		WaitFor( () => main.m_RankingBoard[1].gameObject.activeSelf && main.m_RankingBoard[1].FadeSync() );
+		WaitFor( () => Ready( main ) );
 		Assert.Equal( "::::", main.m_RankingBoard[1].m_LocalPanel.m_RankingAscii.m_Text );
 		Assert.DoesNotContain( " error ", Log );
 	}
@@ -462,7 +487,7 @@ public class FrontTests
 		SinglePlayer( GameMain.ChrIndex.Clint, 0, 700 );
 		Common.ScoreEntryAndSave( true, true );
 		SteamAPI.Offline = true;		// the check passed; the upload itself fails
-		WaitFor( () => Log.Contains( "text \"Your score could not be sent" ), 300 );
+		WaitFor( () => Dialog() == "Your score could not be sent to the online ranking.\nSend it again?", 300 );
 		SteamAPI.Offline = false;
 		Press( "Submit" );				// retry
 		WaitFor( () => !Common.ScoreEntryAndSaveSync() );
@@ -474,7 +499,7 @@ public class FrontTests
 		SteamAPI.Offline = true;
 		Common.ScoreEntryAndSave( true, true );
 		WaitFor( () => !Common.ScoreEntryAndSaveSync(), 60 );
-		Assert.Equal( 1, Count( "Your score could not be sent" ) );
+		Assert.Null( Dialog() );
 		Assert.True( File.Exists( SaveDataSys.path ) );
 		// Nothing to enter or save finishes at once.
 		Common.ScoreEntryAndSave( false, false );
@@ -494,7 +519,7 @@ public class FrontTests
 			? new[] { "A new color for Annie is unlocked!", "HARD difficulty is now unlocked!" }
 			: new[] { "A new color for Annie is unlocked!", "HARD difficulty is now unlocked!", "The OLD SOUND option is now unlocked!" };
 		foreach( string m in messages ) {
-			WaitFor( () => Log.Contains( "text \"" + m ) );
+			WaitFor( () => Caption() != null && Caption().StartsWith( m ) );
 			Wait( 20 );
 			Press( "Submit" );
 		}
@@ -617,7 +642,10 @@ public class FrontTests
 		Assert.Equal( "Quit", Common.LocalizeStr( "BUTTONCAPTIONQUIT", LocalizeStrArray.ConvMode.US ) );
 		Common.SetCaptionText( "UnlockHardMode" );
 		Wait( 1 );
-		Assert.Contains( "text \"難易度「HARD」が選べるようになりました！\"", Log );
+		Assert.Equal( "難易度「HARD」が選べるようになりました！", Caption() );
+		Common.SetCaptionText( "NoSuchKey" );
+		Wait( 9 );
+		Assert.Null( Caption() );
 		Assert.Null( Common.LocalizeStr( "NoSuchKey" ) );
 		Assert.Contains( "NoSuchKey", Log );
 		// Every key the code builds from parts is in the table.

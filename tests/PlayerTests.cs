@@ -156,6 +156,27 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void Dolis_ChargesPowerWhileShooting_WithSubCursorsThatFireToo_AndLosesItOnRelease()
+	{
+		Start( "Stage1_1", GameMain.ChrIndex.Dolis );
+		wgObjPlayerDoris dolis = (wgObjPlayerDoris)Pl( 0 );
+
+		Frames( 125, Shot );
+		Assert.Equal( 2, dolis.m_Pow );
+		Assert.Equal( 2, dolis.m_CurPos.Length );
+		Assert.Contains( "sound 16481", Log() );
+		// An enemy beside the cursor, out of the main shot's reach, is hit by a sub-cursor's shot.
+		wgObjEnemy en = EnemyAtCursor( "ObjEnSt6_1D" );
+		en.transform.position += (Vector3)dolis.GetCurPos( 0 );
+		float hp = en.m_HP;
+		Frames( 8, Shot );
+		Assert.True( en.m_HP < hp );
+
+		Frames( 2 );
+		Assert.Equal( 0, dolis.m_Pow );
+	}
+
+	[Fact]
 	public void Pause_StartOpensTheMenuAndHoldsTheStage()
 	{
 		Start( "Stage1_1", GameMain.ChrIndex.Clint );

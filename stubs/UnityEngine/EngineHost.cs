@@ -57,8 +57,7 @@ namespace UnityEngine
 		{
 			FrameCount = 0;
 			SceneSys.s_Pending.Clear();
-			Input.s_Prev.Clear();
-			Input.s_PrevKeys.Clear();
+			Input.Forget();
 			SceneSys.Load(firstScene, LoadSceneMode.Single, true);
 		}
 
@@ -82,11 +81,9 @@ namespace UnityEngine
 			Engine.SendAll(Engine.Update);
 			Scheduler.Resume(false);
 			Engine.SendAll(Engine.LateUpdate);
-			GUI.s_Now.Clear();
+			GUI.BeginPass();
 			Engine.SendAll(Engine.OnGUI);
-			HashSet<string> shown = GUI.s_Prev;
-			GUI.s_Prev = GUI.s_Now;
-			GUI.s_Now = shown;
+			GUI.EndPass();
 			Scheduler.Resume(true);
 			Engine.RunDestroys();
 			SceneSys.ProcessPending();
@@ -110,12 +107,9 @@ namespace UnityEngine
 			Scheduler.s_List.Clear();
 			SceneSys.Reset();
 			ClearInput();
-			Input.s_Prev.Clear();
-			Input.s_Down.Clear();
-			Input.s_PrevKeys.Clear();
-			Input.s_DownKeys.Clear();
-			GUI.s_Prev.Clear();
-			GUI.s_Now.Clear();
+			Input.Forget();
+			GUI.BeginPass();
+			GUI.EndPass();
 			RunFirst.Clear();
 			RunFirst.Add("Common");
 			JoystickNames = DefaultJoysticks();

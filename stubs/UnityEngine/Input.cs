@@ -24,6 +24,15 @@ namespace UnityEngine
 			s_PrevKeys.UnionWith(s_Keys);
 		}
 
+		/// Nothing held as far as edges go (the next frame sees what is held as pressed).
+		internal static void Forget()
+		{
+			s_Prev.Clear();
+			s_Down.Clear();
+			s_PrevKeys.Clear();
+			s_DownKeys.Clear();
+		}
+
 		public static bool GetButton(string buttonName) { return s_Prev.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return s_Down.Contains(buttonName); }
 		public static bool GetKey(KeyCode key) { return s_PrevKeys.Contains(key); }

@@ -137,7 +137,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			if( typeof(Transform).IsAssignableFrom(type) || typeof(UI.Graphic).IsAssignableFrom(type) ) { Transform.MakeRect(this); }
+			if( type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type) ) { Transform.MakeRect(this); }
 			if( typeof(Transform).IsAssignableFrom(type) ) { return m_Transform; }
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine, written from the calls that src/ makes:
 // uGUI (Graphic, Image, Text), the EventSystem, the blur image effect and immediate-mode GUI.
-// Text shown is the renderer's output: a changed UI Text or GUI label writes `text "..."` to the event log.
+// Text shown is the renderer's output: a UI Text or GUI label that shows or changes writes `text "..."` to the event log.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,10 +8,19 @@ namespace UnityEngine
 	public static class GUI
 	{
 		// Label texts drawn in the previous OnGUI pass and in this one: a label is logged when it appears.
-		internal static HashSet<string> s_Prev = new HashSet<string>(), s_Now = new HashSet<string>();
+		static HashSet<string> s_Prev = new HashSet<string>(), s_Now = new HashSet<string>();
 		static GUISkin s_Skin;
 
 		public static GUISkin skin { get { return s_Skin ?? (s_Skin = new GUISkin()); } }
+
+		internal static void BeginPass() { s_Now.Clear(); }
+
+		internal static void EndPass()
+		{
+			HashSet<string> t = s_Prev;
+			s_Prev = s_Now;
+			s_Now = t;
+		}
 
 		public static void Label(Rect position, string text) { Show(text); }
 		public static void Box(Rect position, string text) { Show(text); }
@@ -91,7 +100,8 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] string m_Text = "";
 
-		/// Setting a different text on an active Text logs `text "..."`.
+		/// Shown text is logged as `text "..."`: when a shown Text gets a different text, and when a
+		/// Text with a text is shown (made active or enabled).
 		public string text
 		{
 			get { return m_Text; }
@@ -100,8 +110,13 @@ namespace UnityEngine.UI
 				value = value ?? "";
 				if( value == m_Text ) { return; }
 				m_Text = value;
-				if( isActiveAndEnabled ) { EngineHost.Log("text \"" + value + "\""); }
+				if( m_OnEnabled ) { EngineHost.Log("text \"" + value + "\""); }
 			}
+		}
+
+		void OnEnable()
+		{
+			if( m_Text != "" ) { EngineHost.Log("text \"" + m_Text + "\""); }
 		}
 	}
 }
