@@ -220,15 +220,10 @@ public class MenuTests
 		GameMain.GetPlayerInfo( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
 		SceneManager.LoadScene( "Stage1_1" );
 		WaitFor( () => Loaded( "Stage1_1" ) );
-		Wait( 120 );
+		Wait( 10 );
 		GameMain.EnablePadActive( true );	// as the stage script does once the player may move
-		var bf0=System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic;
-		string tr="";
-		for(int k=0;k<4;k++){ Step( k==1 ? "Start" : "Down" ); tr+=" "+typeof(wgObjPause).GetField("m_OldLevStart",bf0).GetValue(Find<wgObjPause>())+"/"+Common.LevStart+"/"+typeof(wgObjPause).GetField("isPause",bf0).GetValue(Find<wgObjPause>()); }
-		Assert.Fail(tr + " " + TestSetup.Log.ToString().Substring(Math.Max(0, TestSetup.Log.ToString().Length-800)));
-		var bf=System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Static|System.Reflection.BindingFlags.Public;
-		wgObjPause wp = Find<wgObjPause>();
-		Assert.Fail("DBG2 steps="+typeof(wgObjSys).GetField("m_StepCount",bf).GetValue(null)+" reg="+typeof(wgObjBase).GetField("m_RegistStep",bf)?.GetValue(wp)+" old="+typeof(wgObjPause).GetField("m_OldLevStart",bf).GetValue(wp)+" init="+typeof(wgObjBase).GetProperty("isInit",bf)?.GetValue(wp)+" pad="+GameMain.ChkPadActive()+" lev="+Common.LevStart+" f="+EngineHost.FrameCount+" p="+(Find<wgObjPause>()!=null));
+		Wait( 2 );
+		Press( "Start" );
 		WaitFor( () => Loaded( "MainMenu" ) );
 		return Ready<PauseMenu>();
 	}
