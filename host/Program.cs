@@ -43,17 +43,31 @@ public static class Program
 	public static void Run(string scene, string keys, int frames)
 	{
 		Dictionary<int, List<string>> held = ParseKeys(keys);
-		EngineHost.Boot(scene);
+		Boot(scene);
 		while( !EngineHost.QuitRequested && EngineHost.FrameCount < frames )
 		{
-			EngineHost.ClearInput();
 			List<string> names;
-			if( held.TryGetValue(EngineHost.FrameCount, out names) )
-			{
-				foreach( string name in names ){ Press(name); }
-			}
-			EngineHost.Frame();
+			held.TryGetValue(EngineHost.FrameCount, out names);
+			Frame(names == null ? new string[0] : names.ToArray());
 		}
+	}
+
+	public static void Boot(string scene)
+	{
+		if( scene == "MakerLogo" ){ EngineHost.Boot(scene); return; }
+		// Started elsewhere than the first scene: the Common scene that every screen uses is
+		// loaded first, as the earlier screens would have left it.
+		Common.isLoadScene = true;
+		EngineHost.Boot("Common");
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+	}
+
+	/// Runs one frame with these buttons, axes or keys held.
+	public static void Frame(params string[] held)
+	{
+		EngineHost.ClearInput();
+		foreach( string name in held ){ Press(name); }
+		EngineHost.Frame();
 	}
 
 	/// "FRAME:NAME" is held for one frame, "FRAME:NAME*K" for K frames.

@@ -109,10 +109,6 @@ public static partial class Scenes
 		wgObjGen gen = Add<wgObjGen>( genGo );
 		gen.m_AnmData = LoadDataAsset<AnmIntArray>( scene + ".json" );
 		gen.m_AnmTblNum = 1;
-
-		// The shared layer (fades, input, score entry) comes with every screen before a stage; a
-		// stage started on its own loads it the way those screens do.
-		Common.LoadScene();
 	}
 
 	/// <summary>

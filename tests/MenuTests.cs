@@ -86,8 +86,6 @@ public class MenuTests
 		return Ready<T>();
 	}
 
-	static MenuPanelA[] Panels( MenuBase menu ) { return menu.GetComponentsInChildren<MenuPanelA>(); }
-
 	//---------------------------------------------------------
 	// J9 options
 	//---------------------------------------------------------
@@ -247,7 +245,8 @@ public class MenuTests
 		Press( "Up" );	// wraps to GoTitle
 		Press( "Submit" );
 		WaitFor( () => Common.isDialogEnable() );
-		Assert.Contains( "text \"Return to the title screen?", Log );
+		Wait( 2 );
+		Assert.StartsWith( "Return to the title screen?", GameObject.Find( "DialogText" ).GetComponent<UnityEngine.UI.Text>().text );
 		Press( "Cancel" );
 		Ready<PauseMenu>();
 		Press( "Submit" );
@@ -287,7 +286,7 @@ public class MenuTests
 		Common.m_SaveData.m_SEVolume = 10;
 		Common.m_SaveData.m_BGMVolume = 1;
 		Common.m_SaveData.m_OldSoundDisclosure = true;
-		OptionMenu option = OpenOptions();
+		OpenOptions();
 		Press( "Down", 3 );
 		Press( "Left" );
 		int sounds = Log.Split( '\n' ).Count( l => l.EndsWith( "sound 16388" ) );
@@ -309,7 +308,7 @@ public class MenuTests
 	public void Panels_LockedOldSoundIgnoresInput()
 	{
 		TestSetup.Fresh();
-		OptionMenu option = OpenOptions();
+		OpenOptions();
 		Press( "Down", (int)OptionMenu.PnlIdx.OldSound );
 		Assert.Contains( "text \"Clear the game without a continue to unlock this option.\"", Log );
 		Press( "Right" );
@@ -320,7 +319,7 @@ public class MenuTests
 	public void Panels_LanguageSwitchRedrawsEveryLabel()
 	{
 		TestSetup.Fresh();
-		OptionMenu option = OpenOptions();
+		OpenOptions();
 		Press( "Up" );	// wraps to Localize
 		Press( "Left" );
 		Assert.Equal( LocalizeStrArray.AutoMode.JP, LocalizeStrArray.m_AutoMode );

@@ -18,27 +18,14 @@ public class PlayerTests
 		GameMain.m_StartPlayerNum = chr.Length;
 		for( int i = 0; i < chr.Length; i++ ){ GameMain.GetPlayerInfo( i ).m_ChrIndex = chr[ i ]; }
 		GameMain.InitGame();
-		EngineHost.Boot( scene );
+		Program.Boot( scene );
 		// The script fades in and then makes the pad active.
 		Frames( 40 );
 	}
 
 	static void Frames( int n, params string[] held )
 	{
-		for( int i = 0; i < n; i++ )
-		{
-			EngineHost.ClearInput();
-			foreach( string h in held )
-			{
-				KeyCode key;
-				if( h == "Right" ){ EngineHost.SetAxis( "Horizontal", 1f ); }
-				else if( h == "Left" ){ EngineHost.SetAxis( "Horizontal", -1f ); }
-				else if( h == "Up" ){ EngineHost.SetAxis( "Vertical", 1f ); }
-				else if( Enum.TryParse( h, out key ) ){ EngineHost.SetKey( key, true ); }
-				else { EngineHost.SetButton( h, true ); }
-			}
-			EngineHost.Frame();
-		}
+		for( int i = 0; i < n; i++ ){ Program.Frame( held ); }
 	}
 
 	static wgObjPlayer Pl( int i ) { return GameMain.GetPlayer( i ); }
@@ -122,12 +109,13 @@ public class PlayerTests
 		GameMain.m_StartPlayerNum = 1;
 		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
 		GameMain.InitGame();
-		EngineHost.Boot( "Stage1_1" );
+		Program.Boot( "Stage1_1" );
 		Frames( 40 );
 		GameMain.SetGameTimer( 0.01f );
 
 		Frames( 600 );
 
+		System.IO.File.WriteAllText("/tmp/clear.log", Log());
 		Assert.True( GameMain.isStageClear[ 0 ] );
 		Assert.Equal( 1, GameMain.m_StageClearCount );
 		Assert.Equal( 30000, (int)Info( 0 ).m_Score );
@@ -143,7 +131,7 @@ public class PlayerTests
 		GameMain.InitGame();
 		GameMain.isTitleDemo = true;
 		Title.m_DemoNum = 1;
-		EngineHost.Boot( "Stage2_1" );
+		Program.Boot( "Stage2_1" );
 
 		Frames( 75 );
 		// Replay 1: player 1 walks right on steps 40..69, player 2 left.
