@@ -115,7 +115,6 @@ public class PlayerTests
 
 		Frames( 600 );
 
-		System.IO.File.WriteAllText("/tmp/clear.log", Log());
 		Assert.True( GameMain.isStageClear[ 0 ] );
 		Assert.Equal( 1, GameMain.m_StageClearCount );
 		Assert.Equal( 30000, (int)Info( 0 ).m_Score );

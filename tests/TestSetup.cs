@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -59,6 +60,12 @@ public static class TestSetup
 		{
 			Array copy = (Array)a.Clone();
 			for( int i = 0; i < a.Length; i++ ){ copy.SetValue(Clone(a.GetValue(i)), i); }
+			return copy;
+		}
+		if( v is IList l )
+		{
+			IList copy = (IList)Activator.CreateInstance(v.GetType());
+			foreach( object e in l ){ copy.Add(Clone(e)); }
 			return copy;
 		}
 		if( v.GetType().Assembly != typeof(GameMain).Assembly ){ return v; }
