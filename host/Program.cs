@@ -99,7 +99,9 @@ public static class Program
 		case "Left": EngineHost.SetAxis("Horizontal", -1f); break;
 		case "Right": EngineHost.SetAxis("Horizontal", 1f); break;
 		default:
-			if( Enum.TryParse(name, out key) ){ EngineHost.SetKey(key, true); }
+			// "P2_Horizontal+" holds a named axis at +1, "...-" at -1.
+			if( name.EndsWith("+") || name.EndsWith("-") ){ EngineHost.SetAxis(name.Substring(0, name.Length - 1).Replace('_', ' '), name.EndsWith("+") ? 1f : -1f); }
+			else if( Enum.TryParse(name, out key) ){ EngineHost.SetKey(key, true); }
 			else { EngineHost.SetButton(name.Replace('_', ' '), true); }
 			break;
 		}

@@ -5,6 +5,7 @@ using Steamworks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestSetup;
 
 /// The front end as the program joins it: boot logos, Common, title, player and stage select,
 /// ranking, score entry, the end-of-run screens and the two test scenes, then the sound, save and
@@ -16,51 +17,10 @@ public class FrontTests
 	//---------------------------------------------------------
 	static string Log { get { return TestSetup.Log.ToString(); } }
 
-	/// One frame with the named buttons (or Up/Down/Left/Right) held.
-	static void Step( params string[] held )
-	{
-		EngineHost.ClearInput();
-		foreach( string name in held ) {
-			switch( name ) {
-			case "Up": EngineHost.SetAxis( "Vertical", 1f ); break;
-			case "Down": EngineHost.SetAxis( "Vertical", -1f ); break;
-			case "Left": EngineHost.SetAxis( "Horizontal", -1f ); break;
-			case "Right": EngineHost.SetAxis( "Horizontal", 1f ); break;
-			case "P2 Horizontal+": EngineHost.SetAxis( "P2 Horizontal", 1f ); break;
-			default: EngineHost.SetButton( name, true ); break;
-			}
-		}
-		EngineHost.Frame();
-	}
-
-	/// Pressed for one frame, then released for one.
-	static void Press( string name )
-	{
-		Step( name );
-		Step();
-	}
-
-	static void Wait( int frames )
-	{
-		for( int i = 0; i < frames; i++ ) { Step(); }
-	}
-
-	static void WaitFor( Func<bool> done, int max = 900 )
-	{
-		for( int i = 0; !done(); i++ ) {
-			Assert.True( i < max, "timed out at frame " + EngineHost.FrameCount + "\n" + Log );
-			Step();
-		}
-	}
-
-	static bool Loaded( string scene ) { return SceneManager.GetSceneByName( scene ).isLoaded; }
-
 	/// The ranking screen takes input again (its side sprite blinks only then).
 	static bool Ready( RankingMain main ) { return main.m_LR.m_SpriteNum != 0; }
 
 	static int Count( string text ) { return Log.Split( '\n' ).Count( l => l.Contains( text ) ); }
-
-	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
 	/// The caption and dialog texts while their panels are up (a panel is off while closed).
 	static string Caption()
@@ -316,7 +276,7 @@ public class FrontTests
 		Assert.False( sel.m_Player[2].m_MainObject.activeSelf );
 
 		EngineHost.JoystickNames = new[] { "Pad 1", "Pad 2" };
-		Press( "P2 Horizontal+" );
+		Press( "P2_Horizontal+" );
 		Step( "Submit" );			// player 1 confirms by holding Submit
 		Wait( 30 );
 		Assert.True( sel.m_Player[0].isSubmit() );

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestSetup;
 
 /// The MainMenu scene as the program joins it: the options over the title (volumes, display,
 /// pad and keyboard assignment, manual, language) and the pause menu over a stage, then the
@@ -10,43 +11,6 @@ using Xunit;
 public class MenuTests
 {
 	static string Log { get { return TestSetup.Log.ToString(); } }
-
-	static void Step( params string[] held )
-	{
-		EngineHost.ClearInput();
-		foreach( string name in held ) {
-			KeyCode key;
-			switch( name ) {
-			case "Up": EngineHost.SetAxis( "Vertical", 1f ); break;
-			case "Down": EngineHost.SetAxis( "Vertical", -1f ); break;
-			case "Left": EngineHost.SetAxis( "Horizontal", -1f ); break;
-			case "Right": EngineHost.SetAxis( "Horizontal", 1f ); break;
-			default:
-				if( Enum.TryParse( name, out key ) ) { EngineHost.SetKey( key, true ); }
-				else { EngineHost.SetButton( name, true ); }
-				break;
-			}
-		}
-		EngineHost.Frame();
-	}
-
-	static void Press( string name ) { Step( name ); Step(); }
-
-	static void Press( string name, int times ) { for( int i = 0; i < times; i++ ) { Press( name ); } }
-
-	static void Wait( int frames ) { for( int i = 0; i < frames; i++ ) { Step(); } }
-
-	static void WaitFor( Func<bool> done, int max = 900 )
-	{
-		for( int i = 0; !done(); i++ ) {
-			Assert.True( i < max, "timed out at frame " + EngineHost.FrameCount + "\n" + Log );
-			Step();
-		}
-	}
-
-	static bool Loaded( string scene ) { return SceneManager.GetSceneByName( scene ).isLoaded; }
-
-	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
 	static MenuBase.Step StepOf( MenuBase menu )
 	{

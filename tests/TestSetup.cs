@@ -37,6 +37,27 @@ public static class TestSetup
 		return Log.ToString();
 	}
 
+	/// One frame with the named buttons, axes or keys held, as the host's --keys gives them.
+	public static void Step(params string[] held) { Program.Frame(held); }
+
+	/// Pressed for one frame, then released for one, the times given.
+	public static void Press(string name, int times = 1) { for( int i = 0; i < times; i++ ){ Step(name); Step(); } }
+
+	public static void Wait(int frames) { for( int i = 0; i < frames; i++ ){ Step(); } }
+
+	public static void WaitFor(Func<bool> done, int max = 900)
+	{
+		for( int i = 0; !done(); i++ )
+		{
+			Assert.True(i < max, "timed out at frame " + EngineHost.FrameCount + "\n" + Log);
+			Step();
+		}
+	}
+
+	public static bool Loaded(string scene) { return UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).isLoaded; }
+
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
 	static List<KeyValuePair<FieldInfo, object>> Snapshot()
 	{
 		List<KeyValuePair<FieldInfo, object>> list = new List<KeyValuePair<FieldInfo, object>>();
