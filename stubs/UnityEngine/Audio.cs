@@ -15,14 +15,13 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] float m_Volume = 1f, m_Pitch = 1f, m_PanStereo;
+		[SerializeField] float m_Volume = 1f, m_PanStereo;
 		[SerializeField] bool m_Loop;
 		bool m_Playing, m_Paused;
 		float m_StartTime, m_PausedAt;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-		public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
 		public float panStereo { get { return m_PanStereo; } set { m_PanStereo = Mathf.Clamp(value, -1f, 1f); } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 
@@ -63,11 +62,6 @@ namespace UnityEngine
 			m_Paused = false;
 			m_StartTime = Time.time;
 			EngineHost.Log("sound " + m_Clip.name);
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-			if( clip && isActiveAndEnabled ) { EngineHost.Log("sound " + clip.name); }
 		}
 
 		public void Stop() { m_Playing = false; m_Paused = false; }

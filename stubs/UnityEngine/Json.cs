@@ -58,7 +58,6 @@ namespace UnityEngine
 			return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Compact);
 		}
 
-		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Compact); }
 
 		/// Sets the fields the JSON names; the others keep their values.
 		public static void FromJsonOverwrite(string json, object objectToOverwrite)

@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
 		public Color GetColor(string name) { Color v; return m_Colors.TryGetValue(name, out v) ? v : default(Color); }
 		public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
@@ -114,10 +113,6 @@ namespace UnityEngine
 			return m_Pixels[Math.Clamp(y, 0, m_Height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)];
 		}
 
-		public void SetPixel(int x, int y, Color color)
-		{
-			if( x >= 0 && y >= 0 && x < m_Width && y < m_Height ) { m_Pixels[y * m_Width + x] = color; }
-		}
 	}
 
 	public class RenderTexture : Texture
@@ -143,7 +138,7 @@ namespace UnityEngine
 	}
 
 	/// Not a Behaviour, but it has its own `enabled`. `material` makes a per-renderer copy of
-	/// sharedMaterial on first read; setting it installs the given instance as it is.
+	/// its material on first read; setting it installs the given instance as it is.
 	public class Renderer : Component
 	{
 		[SerializeField] bool m_Enabled = true;
@@ -151,8 +146,6 @@ namespace UnityEngine
 		bool m_Owned;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-
-		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Owned = false; } }
 
 		public Material material
 		{

@@ -31,8 +31,6 @@ namespace UnityEngine
 		/// Setting it keeps the world position (and world scale and Z angle); null makes a root.
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 
 		/// A direct child by name, or null.
 		public Transform Find(string name)
