@@ -163,6 +163,10 @@ public static partial class Scenes
 	{
 		wgObjEnSt3Boss boss = Enemy<wgObjEnSt3Boss>("ObjEnSt3Boss", 400, 64, 64, wgObjCharacter.AtbBit.Boss);
 		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St3_Boss);
+		// Animations 0..15; the last of the death, 15 (the explosion), ends in the release.
+		int[][] anims = new int[16][];
+		anims[15] = Vanish(60);
+		Script(boss, anims);
 		wgObjEnemy body = PartObj<wgObjEnemy>("Body", boss.gameObject, 1);
 		body.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
 		boss.m_ObjBody = body;
@@ -184,6 +188,10 @@ public static partial class Scenes
 	{
 		wgObjEnSt4Boss boss = Enemy<wgObjEnSt4Boss>("ObjEnSt4Boss", 300, 64, 64, wgObjCharacter.AtbBit.Boss);
 		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St4_Boss);
+		// One animation a step (0..10); dead (3) ends in the release.
+		int[][] anims = new int[11][];
+		anims[3] = Vanish(60);
+		Script(boss, anims);
 		wgObjEnSt4BossAshi legL = PartObj<wgObjEnSt4BossAshi>("AshiL", boss.gameObject, 1);
 		wgObjEnSt4BossAshi legR = PartObj<wgObjEnSt4BossAshi>("AshiR", boss.gameObject, 1);
 		legR.m_DFlagHRev = true;
@@ -208,6 +216,12 @@ public static partial class Scenes
 	{
 		wgObjEnSt7ShipC ship = Enemy<wgObjEnSt7ShipC>("ObjEnSt7ShipC", 60, 128, 48, wgObjCharacter.AtbBit.Boss);
 		Palette(ship.gameObject, wgObjPaletteAnm.MODE.St7_3BossOff);
+		// Animations 0..8. Waiting (4) moves on to the start (6) at once; dead (3) sinks, then
+		// is released.
+		int[][] anims = new int[9][];
+		anims[3] = Vanish(120);
+		anims[4] = new int[]{ CmdObj, 0, 6 };
+		Script(ship, anims);
 		ship.m_ObjGun = new wgObjEnSt7ShipCGun[2];
 		for (int i = 0; i < 2; i++)
 		{

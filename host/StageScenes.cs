@@ -15,6 +15,8 @@ public static partial class Scenes
 	public const int StageGround = -96;
 	// The ID the stage scripts count (@gensetif) to know that the stage's enemies are all gone.
 	public const int StageEnemyID = 100;
+	// A boss gets its own, so a boss stage waits on the boss alone; the clear sweeps the rest.
+	public const int StageBossID = 101;
 	public const int StageMapW = 512;
 
 	static partial void RegisterStages()
@@ -121,7 +123,7 @@ public static partial class Scenes
 		{
 			wgObjEnemy en = go.GetComponent<wgObjEnemy>();
 			if( en == null || en is wgObjEnShot || en.m_ID != 0 || en.ChkAtb( wgObjCharacter.AtbBit.Clear ) ){ continue; }
-			en.m_ID = StageEnemyID;
+			en.m_ID = en.ChkAtb( wgObjCharacter.AtbBit.Boss ) ? StageBossID : StageEnemyID;
 		}
 	}
 

@@ -122,6 +122,30 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void BossStage_ClearsWhenTheBossIsShotDown_AndStage8GoesOnToTheUnlocksAndTheTitle()
+	{
+		Start( "Stage8_1", GameMain.ChrIndex.Clint );
+		// The boss comes after the first enemy, on the ground in the middle; the cursor goes down
+		// onto it and the player shoots it down.
+		Frames( 120 );
+		wgObjEnemy boss = TestSetup.Find<wgObjEnSt8Boss>();
+		Frames( 15, Shot, "Down" );
+		for( int i = 0; i < 1200 && boss.m_HP > 0; i++ ){ Frames( 1, Shot ); }
+
+		Assert.Contains( "achievement WGR_BOSS8", Log() );
+		Assert.True( (int)Info( 0 ).m_Score >= 10000 );
+		Assert.DoesNotContain( "scene loaded Unlock", Log() );
+		Frames( 300 );
+		Assert.True( GameMain.isStageClear[ 7 ] );
+		Assert.Contains( "scene loaded Unlock", Log() );
+
+		// Each unlock message is confirmed; then the score is entered and the run ends at the title.
+		for( int i = 0; i < 12 && !TestSetup.Loaded( "Title" ); i++ ){ Frames( 30 ); TestSetup.Press( "Submit" ); }
+		Assert.Contains( "scene loaded Title", Log() );
+		Assert.Equal( (int)Info( 0 ).m_Score, Common.m_SaveData.m_ScoreEntry[ 0 * 4 + 0 ].m_Score );
+	}
+
+	[Fact]
 	public void TitleDemo_PlaysTheRecordedInput_AndAnyKeyGoesBackToTitle()
 	{
 		TestSetup.Fresh();
