@@ -25,16 +25,36 @@ public static partial class Scenes
 		list.Add(Enemy<wgObjEnSt2F>("ObjEnSt2F", 3, 24, 24).gameObject);
 		list.Add(Enemy<wgObjEnSt2G>("ObjEnSt2G", 3, 24, 24).gameObject);
 		list.Add(Enemy<wgObjEnSt2H>("ObjEnSt2H", 4, 24, 32).gameObject);
-		list.Add(Enemy<wgObjEnSt3C>("ObjEnSt3C", 8, 32, 32).gameObject);
-		list.Add(Enemy<wgObjEnSt3D>("ObjEnSt3D", 4, 32, 16).gameObject);
-		list.Add(Enemy<wgObjEnSt4A>("ObjEnSt4A", 2, 16, 32).gameObject);
-		list.Add(Enemy<wgObjEnSt6_1D>("ObjEnSt6_1D", 6, 32, 32).gameObject);
-		list.Add(Enemy<wgObjEnSt7A>("ObjEnST7A", 4, 24, 24).gameObject);
+		// The steps that wait on their script get one: the pair of shots every 90 steps, then off
+		// at half HP; the UFO's hover, warp and attack with a falling shot; the runner's speed,
+		// slide and shot; the common ones sway.
+		wgObjEnSt3C st3c = Enemy<wgObjEnSt3C>("ObjEnSt3C", 8, 32, 32);
+		Script(st3c, new string[0], null, null, null, null, new int[]{ CmdWait, 90, 768, 1, (int)wgObjCharacter.AtbBit.Anm3, 1, Rel(-6) }, Concat(Spd(1), Vanish(300)));
+		list.Add(st3c.gameObject);
+		wgObjEnSt3D st3d = Enemy<wgObjEnSt3D>("ObjEnSt3D", 4, 32, 16);
+		Script(st3d, new[]{ "ObjEnSt3DShot" }, null, null, null, null, Concat(new int[]{ CmdWait, 30 }, Step(5)), new int[]{ CmdWait, 120 }, new int[]{ CmdWait, 16 }, Concat(Spawn(0, 0, -8), new int[]{ CmdWait, 30 }));
+		list.Add(st3d.gameObject);
+		wgObjEnSt4A st4a = Enemy<wgObjEnSt4A>("ObjEnSt4A", 2, 16, 32);
+		Script(st4a, new[]{ "ObjEnShotNormal" }, Spd(1.5f), null, null, null, null, null, Concat(new int[]{ CmdWait, 10 }, Step(8)), null, null, null, Shot(0, 1, 2));
+		list.Add(st4a.gameObject);
+		wgObjEnSt6_1D st6d = Enemy<wgObjEnSt6_1D>("ObjEnSt6_1D", 6, 32, 32);
+		Script(st6d, Sway());
+		list.Add(st6d.gameObject);
+		wgObjEnSt7A st7a = Enemy<wgObjEnSt7A>("ObjEnST7A", 4, 24, 24);
+		Script(st7a, Sway());
+		list.Add(st7a.gameObject);
 		list.Add(Enemy<wgObjEnSt7ShipA>("ObjEnSt7ShipA", 12, 64, 32).gameObject);
 		list.Add(Enemy<wgObjEnSt7ShipC7Agen>("ObjEnSt7ShipC7Agen", 4, 24, 24).gameObject);
-		list.Add(Enemy<wgObjEnSt8Boss>("ObjEnSt8Boss", 200, 32, 48, wgObjCharacter.AtbBit.Boss).gameObject);
+		// Waiting (4) starts the run (6) as the Stage 7 ship's does; each run drops a shot, and
+		// runs 6 and 10 take turns at two speeds.
+		wgObjEnSt8Boss boss8 = Enemy<wgObjEnSt8Boss>("ObjEnSt8Boss", 200, 32, 48, wgObjCharacter.AtbBit.Boss);
+		int[] run = Concat(Spawn(0, 0, 0), new int[]{ CmdWait, 120 });
+		Script(boss8, new[]{ "ObjEnSt8BossShot" }, null, null, null, null, Concat(Spd(1), Step(6)), null, Concat(run, Concat(Spd(2), Step(10))), null, null, null, Concat(run, Concat(Spd(1), Step(6))));
+		list.Add(boss8.gameObject);
+		// Moves in, then holds; every 90 steps it flashes for 30 and fires its spiral.
 		wgObjEnSt8D st8d = Enemy<wgObjEnSt8D>("ObjEnSt8D", 10, 32, 32);
 		Palette(st8d.gameObject, wgObjPaletteAnm.MODE.St8_3);
+		Script(st8d, new string[0], null, null, null, null, Concat(Spd(-1), new int[]{ CmdWait, 30, CmdObj2, 0, 0, CmdObj, 0, 5 }), new int[]{ CmdWait, 90, 768, 1, (int)wgObjCharacter.AtbBit.Anm3, CmdWait, 30, 768, 0, (int)wgObjCharacter.AtbBit.Anm3 });
 		list.Add(st8d.gameObject);
 
 		wgObjEnSt7Scroll scroll = Enemy<wgObjEnSt7Scroll>("ObjEnSt7Scroll", 1, 0, 0, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Map);
@@ -188,10 +208,13 @@ public static partial class Scenes
 	{
 		wgObjEnSt4Boss boss = Enemy<wgObjEnSt4Boss>("ObjEnSt4Boss", 300, 64, 64, wgObjCharacter.AtbBit.Boss);
 		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St4_Boss);
-		// One animation a step (0..10); dead (3) ends in the release.
+		// One animation a step (0..10); dead (3) ends in the release. A stomp or guard lasts 60
+		// steps; the shot (9) raises the head, fires and lowers it.
 		int[][] anims = new int[11][];
 		anims[3] = Vanish(60);
-		Script(boss, anims);
+		anims[7] = anims[8] = anims[10] = new int[]{ CmdWait, 60 };
+		anims[9] = Concat(new int[]{ CmdObj2, 5, F(1), CmdWait, 20 }, Concat(Shot(0, 1, 2), new int[]{ CmdObj2, 5, F(-1) }));
+		Script(boss, new[]{ "ObjEnShotNormal" }, anims);
 		wgObjEnSt4BossAshi legL = PartObj<wgObjEnSt4BossAshi>("AshiL", boss.gameObject, 1);
 		wgObjEnSt4BossAshi legR = PartObj<wgObjEnSt4BossAshi>("AshiR", boss.gameObject, 1);
 		legR.m_DFlagHRev = true;
@@ -233,16 +256,38 @@ public static partial class Scenes
 		return ship.gameObject;
 	}
 
+	// Marks in a script: Rel(k) is the index k ints on from the mark itself (jumps and the next
+	// command of a spawn), Str(i) the string pair of name i (names go before the table).
+	const int RelMark = int.MinValue + 0x10000;
+	const int StrMark = int.MinValue + 0x20000;
+	static int Rel(int k) { return RelMark + k; }
+
 	// Gives the object an animation table: anims[n] is animation n (null for an empty one).
-	static void Script(wgObjBase obj, params int[][] anims)
+	static void Script(wgObjBase obj, params int[][] anims) { Script(obj, new string[0], anims); }
+
+	static void Script(wgObjBase obj, string[] names, params int[][] anims)
 	{
-		List<int> buf = new List<int>{ 0, 2 * 4 };
-		int code = 2 + anims.Length;
+		List<int> buf = new List<int>{ 0, 0 };
+		int[] pair = new int[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			byte[] b = System.Text.Encoding.ASCII.GetBytes(names[i].PadRight((names[i].Length / 4 + 1) * 4, '\0'));
+			pair[i] = buf.Count;
+			buf.Add(buf.Count + 2);
+			buf.Add(buf.Count + 1 + b.Length / 4);
+			for (int j = 0; j < b.Length; j += 4) { buf.Add(BitConverter.ToInt32(b, j)); }
+		}
+		buf[1] = buf.Count * 4;
+		int code = buf.Count + anims.Length;
 		List<int> body = new List<int>();
 		for (int i = 0; i < anims.Length; i++)
 		{
 			buf.Add((code + body.Count) * 4);
-			body.AddRange(anims[i] ?? new int[0]);
+			foreach (int v in anims[i] ?? new int[0])
+			{
+				int at = code + body.Count;
+				body.Add(v >= StrMark && v < StrMark + names.Length ? pair[v - StrMark] : v >= RelMark - 0x1000 && v < RelMark + 0x1000 ? at + v - RelMark : v);
+			}
 			body.Add(CmdEnd);
 		}
 		buf.AddRange(body);
@@ -253,6 +298,23 @@ public static partial class Scenes
 	}
 
 	static int F(float v) { return BitConverter.ToInt32(BitConverter.GetBytes(v), 0); }
+
+	// Sets the x speed (objcmd2 0).
+	static int[] Spd(float spd) { return new int[]{ CmdObj2, 0, F(spd) }; }
+
+	static int[] Step(int n) { return new int[]{ CmdObj, 0, n }; }
+
+	// Steps 4 and 5 walk a quarter a step one way and the other, 60 steps each.
+	static int[][] Sway()
+	{
+		return new int[][]{ null, null, null, null, Concat(Spd(0.25f), Concat(new int[]{ CmdWait, 60 }, Step(5))), Concat(Spd(-0.25f), Concat(new int[]{ CmdWait, 60 }, Step(4))) };
+	}
+
+	// @set: makes name n at the offset (y up), with the next command right after it.
+	static int[] Spawn(int n, int x, int y) { return new int[]{ 1024, 0, 0, x, -y, -1, 0, 0, 0, 0, StrMark + n, Rel(2), 0 }; }
+
+	// @shot: fires name n at the pattern's target and speed.
+	static int[] Shot(int n, int pat, int spd) { return new int[]{ 1025, 0, 0, 0, -16, -1, 0, 0, pat, spd, StrMark + n, Rel(1) }; }
 
 	// Sets the y speed (objcmd2 1).
 	static int[] Fall(float spd) { return new int[]{ CmdObj2, 1, F(spd) }; }

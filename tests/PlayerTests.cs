@@ -125,12 +125,17 @@ public class PlayerTests
 	public void BossStage_ClearsWhenTheBossIsShotDown_AndStage8GoesOnToTheUnlocksAndTheTitle()
 	{
 		Start( "Stage8_1", GameMain.ChrIndex.Clint );
-		// The boss comes after the first enemy, on the ground in the middle; the cursor goes down
-		// onto it and the player shoots it down.
+		// The boss comes after the first enemy and runs along the ground, turning at the screen
+		// edges and dropping shots; the cursor goes down onto it and follows it as the player
+		// shoots it down.
 		Frames( 120 );
 		wgObjEnemy boss = TestSetup.Find<wgObjEnSt8Boss>();
 		Frames( 15, Shot, "Down" );
-		for( int i = 0; i < 1200 && boss.m_HP > 0; i++ ){ Frames( 1, Shot ); }
+		float x = boss.transform.position.x;
+		Frames( 60 );
+		Assert.NotEqual( x, boss.transform.position.x );
+		Assert.NotNull( TestSetup.Find<wgObjEnSt8BossShot>() );
+		for( int i = 0; i < 1200 && boss.m_HP > 0; i++ ){ Frames( 1, Shot, Pl( 0 ).m_ObjCurosr.transform.position.x < boss.transform.position.x ? "Right" : "Left" ); }
 
 		Assert.Contains( "achievement WGR_BOSS8", Log() );
 		Assert.True( (int)Info( 0 ).m_Score >= 10000 );
@@ -143,6 +148,27 @@ public class PlayerTests
 		for( int i = 0; i < 12 && !TestSetup.Loaded( "Title" ); i++ ){ Frames( 30 ); TestSetup.Press( "Submit" ); }
 		Assert.Contains( "scene loaded Title", Log() );
 		Assert.Equal( (int)Info( 0 ).m_Score, Common.m_SaveData.m_ScoreEntry[ 0 * 4 + 0 ].m_Score );
+	}
+
+	[Fact]
+	public void ScriptedEnemies_LeaveTheirWaitingStepsAndFire()
+	{
+		// Stage 3: the walker's shot pairs and the UFO's falling shot after its warp.
+		Start( "Stage3_1", GameMain.ChrIndex.Clint );
+		bool pair = false, drop = false;
+		for( int i = 0; i < 400; i++ )
+		{
+			Frames( 1 );
+			pair |= UnityEngine.Object.FindObjectsOfType<wgObjEnSt3CShot>().Length == 2;
+			drop |= TestSetup.Find<wgObjEnSt3DShot>() != null;
+		}
+		Assert.True( pair && drop );
+
+		// Stage 8: the muzzle flashes and fires its spiral.
+		Start( "Stage8_1", GameMain.ChrIndex.Clint );
+		int most = 0;
+		for( int i = 0; i < 300; i++ ){ Frames( 1 ); most = Math.Max( most, UnityEngine.Object.FindObjectsOfType<wgObjEnShotNormal>().Length ); }
+		Assert.True( most >= 12 );
 	}
 
 	[Fact]
