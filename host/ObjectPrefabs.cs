@@ -44,7 +44,11 @@ public static partial class Scenes
 		Script(st7a, Sway());
 		list.Add(st7a.gameObject);
 		list.Add(Enemy<wgObjEnSt7ShipA>("ObjEnSt7ShipA", 12, 64, 32).gameObject);
-		list.Add(Enemy<wgObjEnSt7ShipC7Agen>("ObjEnSt7ShipC7Agen", 4, 24, 24).gameObject);
+		// Dropped by the Stage 7 ship: falls for 60 steps, then leaves a Stage 7 enemy on the scroll layer.
+		wgObjEnSt7ShipC7Agen agen = Enemy<wgObjEnSt7ShipC7Agen>("ObjEnSt7ShipC7Agen", 4, 24, 24);
+		agen.m_Acc = new Vector3(0, -0.0625f, 0);
+		Script(agen, new int[0], new int[]{ CmdWait, 60 });
+		list.Add(agen.gameObject);
 		// Waiting (4) starts the run (6) as the Stage 7 ship's does; each run drops a shot, and
 		// runs 6 and 10 take turns at two speeds.
 		wgObjEnSt8Boss boss8 = Enemy<wgObjEnSt8Boss>("ObjEnSt8Boss", 200, 32, 48, wgObjCharacter.AtbBit.Boss);
@@ -58,11 +62,15 @@ public static partial class Scenes
 		list.Add(st8d.gameObject);
 
 		wgObjEnSt7Scroll scroll = Enemy<wgObjEnSt7Scroll>("ObjEnSt7Scroll", 1, 0, 0, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Map);
-		scroll.m_ScrollSpd = new Vector3(0, -1, 0);
-		scroll.m_ScrollSpdMax = new Vector3(0, -256, 0);
+		// The layer (object 900) the Stage 7 enemies ride; it wraps only on positive speeds.
+		scroll.m_ID = 900;
+		scroll.m_ScrollSpd = new Vector3(0.25f, 0, 0);
+		scroll.m_ScrollSpdMax = new Vector3(128, 0, 0);
 		list.Add(scroll.gameObject);
 		wgObjEnSt7NapGake gake = Enemy<wgObjEnSt7NapGake>("ObjEnSt7NapGake", 1, 0, 0, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Map);
 		gake.ScrollDummy = Part("ScrollDummy", gake.gameObject);
+		// Animation 1 (started by the stage script) slides it in, then starts the vertical scroll.
+		Script(gake, new int[0], Concat(Step(1), Concat(new int[]{ CmdWait, 1200 }, Concat(Step(2), Concat(new int[]{ CmdWait, 750 }, Step(3))))));
 		list.Add(gake.gameObject);
 
 		list.Add(Boss3());
@@ -223,6 +231,12 @@ public static partial class Scenes
 			leg.m_ObjBoss = boss;
 			leg.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
 		}
+		// Each leg stands (4), then stomps in turn at its two kinds of places (7, 8).
+		int[][] legAnims = new int[9][];
+		legAnims[4] = legAnims[8] = Concat(new int[]{ CmdWait, 60 }, Step(7));
+		legAnims[7] = Concat(new int[]{ CmdWait, 60 }, Step(8));
+		Script(legL, legAnims);
+		Script(legR, legAnims);
 		boss.m_ObjAshiL = legL;
 		boss.m_ObjAshiR = legR;
 		boss.m_ObjHead = Effect<wgObjEffect>("Head");
@@ -244,7 +258,9 @@ public static partial class Scenes
 		int[][] anims = new int[9][];
 		anims[3] = Vanish(120);
 		anims[4] = new int[]{ CmdObj, 0, 6 };
-		Script(ship, anims);
+		// Each turn of the patrol (7, 8) drops an enemy spawner.
+		anims[7] = anims[8] = Spawn(0, 0, -16);
+		Script(ship, new[]{ "ObjEnSt7ShipC7Agen" }, anims);
 		ship.m_ObjGun = new wgObjEnSt7ShipCGun[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -252,6 +268,16 @@ public static partial class Scenes
 			gun.m_St7ShipC = ship;
 			gun.transform.localPosition = new Vector3(i == 0 ? -32 : 32, -16, -1);
 			ship.m_ObjGun[i] = gun;
+		}
+		// Its effects, one of each kind, each looping two sprites in its own animation.
+		int[][] effAnims = new int[5][];
+		for (int t = 1; t < 5; t++) { effAnims[t] = new int[]{ 16, t * 2, CmdWait, 8, 16, t * 2 + 1, CmdWait, 8, 1, Rel(-9) }; }
+		foreach (wgObjEnSt7ShipEff.AnmType t in Enum.GetValues(typeof(wgObjEnSt7ShipEff.AnmType)))
+		{
+			wgObjEnSt7ShipEff eff = Effect<wgObjEnSt7ShipEff>("Eff" + t);
+			eff.transform.parent = ship.transform;
+			eff.m_AnmType = t;
+			Script(eff, effAnims);
 		}
 		return ship.gameObject;
 	}

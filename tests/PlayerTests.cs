@@ -169,6 +169,36 @@ public class PlayerTests
 		int most = 0;
 		for( int i = 0; i < 300; i++ ){ Frames( 1 ); most = Math.Max( most, UnityEngine.Object.FindObjectsOfType<wgObjEnShotNormal>().Length ); }
 		Assert.True( most >= 12 );
+
+		// Stage 2: the mushroom flies in from the right for its 60 steps.
+		Start( "Stage2_1", GameMain.ChrIndex.Clint );
+		TestSetup.WaitFor( () => TestSetup.Find<wgObjEnSt2G>() != null );
+		wgObjEnSt2G st2g = TestSetup.Find<wgObjEnSt2G>();
+		Frames( 50 );
+		Assert.True( st2g && st2g.transform.position.x < 180 - 80 );
+
+		// Stage 4: both boss legs stomp, each at one of its places.
+		Start( "Stage4_2", GameMain.ChrIndex.Clint );
+		TestSetup.WaitFor( () => TestSetup.Find<wgObjEnSt4BossAshi>() != null && TestSetup.Find<wgObjEnSt4BossAshi>().Step0() == 8 );
+		Frames( 1 );
+		foreach( wgObjEnSt4BossAshi leg in UnityEngine.Object.FindObjectsOfType<wgObjEnSt4BossAshi>() )
+		{
+			Assert.Contains( Math.Abs( leg.transform.position.x ), new float[]{ 70, 110, 150, 190 } );
+		}
+
+		// Stage 7: the cliff slides in, the ship's effects animate, and a turn of the ship drops a
+		// spawner that leaves an enemy on the scroll layer.
+		Start( "Stage7_1", GameMain.ChrIndex.Clint );
+		TestSetup.WaitFor( () => TestSetup.Find<wgObjEnSt7ShipEff>() != null );
+		wgObjEnSt7ShipEff eff = TestSetup.Find<wgObjEnSt7ShipEff>();
+		Frames( 2 );
+		int sprite = eff.m_SpriteRenderer.m_SpriteNum;
+		Frames( 8 );
+		Assert.Equal( sprite ^ 1, eff.m_SpriteRenderer.m_SpriteNum );
+		TestSetup.WaitFor( () => TestSetup.Find<wgObjEnSt7ShipC7Agen>() != null );
+		TestSetup.WaitFor( () => TestSetup.Find<wgObjEnSt7A>() != null, 90 );
+		Assert.Equal( wgObjSys.GetIDObj( 900 ).transform, TestSetup.Find<wgObjEnSt7A>().transform.parent );
+		Assert.True( TestSetup.Find<wgObjEnSt7NapGake>().transform.position.x > -400 + 30 );
 	}
 
 	[Fact]
