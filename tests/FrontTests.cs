@@ -103,6 +103,47 @@ public class FrontTests
 		Assert.NotNull( GameObject.Find( "Common" ) );
 	}
 
+	[Fact]
+	public void Common_CaptionDialogFadeAndASecondInstance()
+	{
+		TestSetup.Fresh();
+		Common.isLoadScene = true;
+		EngineHost.Boot( "Common" );
+		Wait( 1 );
+		Common c = Find<Common>();
+		Common.SetCaptionTextDirect( "a\nb\nc" );
+		Wait( 8 );
+		Assert.Equal( 46f + 28f * 3, c.m_CaptionPanel.rectTransform.sizeDelta.y );
+		Assert.Equal( 1f, c.m_CaptionPanel.transform.localScale.y );
+		Common.SetCaptionText( "ButtonCaptionOK" );
+		Wait( 1 );
+		Assert.Equal( 46f + 28f, c.m_CaptionPanel.rectTransform.sizeDelta.y );
+		Assert.Equal( -400f, c.m_CaptionPanel.rectTransform.localPosition.y );
+		Common.SetCaptionText( "" );
+		Wait( 9 );
+		Assert.Null( Caption() );
+
+		Common.SetDialogText( "DialogGameQuit" );
+		Wait( 2 );
+		Step( "Submit", "Cancel" );		// both on one frame: Submit wins
+		Assert.True( Common.GetDialogResult() );
+		Assert.Equal( 0, Count( "sound 16464" ) );
+		WaitFor( () => !Common.isDialogEnable(), 10 );
+
+		Common.SubFadeOut( 0.5f, Color.black );
+		Wait( 29 );
+		Assert.False( Common.FadeSync() );
+		Wait( 2 );
+		Assert.Equal( 1f, Common.GetFadeVal() );
+		Common.FadeIn( 0f );			// zero seconds: at the end at once
+		Assert.Equal( 0f, Common.GetFadeVal() );
+		Assert.True( Common.FadeSync() );
+
+		SceneManager.LoadScene( "Common", LoadSceneMode.Additive );
+		Wait( 1 );
+		Assert.Single( UnityEngine.Object.FindObjectsOfType<Common>() );
+	}
+
 	//---------------------------------------------------------
 	// J3 title menu, J4 new game
 	//---------------------------------------------------------
