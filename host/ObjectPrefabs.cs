@@ -24,7 +24,10 @@ public static partial class Scenes
 		// Enemies.
 		list.Add(Enemy<wgObjEnSt2F>("ObjEnSt2F", 3, 24, 24).gameObject);
 		list.Add(Enemy<wgObjEnSt2G>("ObjEnSt2G", 3, 24, 24).gameObject);
-		list.Add(Enemy<wgObjEnSt2H>("ObjEnSt2H", 4, 24, 32).gameObject);
+		// Its dead step (3) drifts on until its script releases it.
+		wgObjEnSt2H st2h = Enemy<wgObjEnSt2H>("ObjEnSt2H", 4, 24, 32);
+		Script(st2h, new int[0], null, null, Vanish(30), null, null);
+		list.Add(st2h.gameObject);
 		// The steps that wait on their script get one: the pair of shots every 90 steps, then off
 		// at half HP; the UFO's hover, warp and attack with a falling shot; the runner's speed,
 		// slide and shot; the common ones sway.
@@ -78,18 +81,18 @@ public static partial class Scenes
 		list.Add(Ship7C());
 
 		// Enemy shots. The falling shots attack for 16 steps after landing, then go; the drifting
-		// ones last 60 steps.
+		// ones last 60 steps. Shot down, they go 8 steps into their dead step (3).
 		wgObjCharacter.AtbBit noHit = wgObjCharacter.AtbBit.Lasso | wgObjCharacter.AtbBit.Player;
 		wgObjEnSt3CShot cshot = Enemy<wgObjEnSt3CShot>("ObjEnST3CShot", 1, 8, 8, noHit);
 		cshot.m_AtkRect = new Rect(0, 0, 8, 8);
-		Script(cshot, new int[0], null, null, null, Vanish(60));
+		Script(cshot, new int[0], null, null, Vanish(8), Vanish(60));
 		list.Add(cshot.gameObject);
 		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnST3DBossShot", 5, 0).gameObject);
 		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnDynamite", 5, 0).gameObject);
 		list.Add(Falling<wgObjEnSt3DShot>("ObjEnSt3DShot", 5, 0).gameObject);
 		wgObjEnSt8BossShot up = Falling<wgObjEnSt8BossShot>("ObjEnSt8BossShot", 6, 4f);
 		// Step 5 comes back down.
-		Script(up, new int[0], null, null, null, null, Fall(-4f), Vanish(16));
+		Script(up, new int[0], null, null, Vanish(8), null, Fall(-4f), Vanish(16));
 		list.Add(up.gameObject);
 		list.Add(Enemy<wgObjEnShotNormal>("ObjEnShotNormal", 1, 6, 6, noHit).gameObject);
 		wgObjEnShotNormal bossShot = Enemy<wgObjEnShotNormal>("ObjEnST3BossShot", 1, 6, 6, noHit);
@@ -157,6 +160,7 @@ public static partial class Scenes
 		obj.m_Acc = new Vector3(0, -0.0625f, 0);
 		int[][] anims = new int[landStep + 1][];
 		anims[0] = new int[0];
+		anims[3] = Vanish(8);
 		anims[landStep] = Vanish(16);
 		Script(obj, anims);
 		return obj;

@@ -48,9 +48,10 @@ public class wgObjEnemy : wgObjCharacter {
 	public float	m_LimitR;
 	wgObjPlayer	m_DeadPlayer;
 	int	m_DeadCombo;
+	bool	m_Dead;		// GoDead has run: a dead step off slot 3 (wgObjEnSt4A's 2) takes no more damage
 
 	public override void SetDamage(wgObjPlayer Player, float Damage, AtbBit Bit, int Combo = 1) {
-		if (m_Step0 == DStepDead || ChkAtb(Bit)) {
+		if (m_Step0 == DStepDead || m_Dead || ChkAtb(Bit)) {
 			return;
 		}
 		base.SetDamage(Player, Damage, Bit, Combo);
@@ -68,6 +69,7 @@ public class wgObjEnemy : wgObjCharacter {
 	/// Enters the dead step. A player's kill scores m_Score (times the combo) and drops m_Item.
 	/// </summary>
 	public virtual void GoDead() {
+		m_Dead = true;
 		Step0Set(DStepDead);
 		m_Shibire = 0;
 		SetAtb(AtbBit.Shot | AtbBit.Bomb | AtbBit.NormalBomb | AtbBit.OptionBomb | AtbBit.Player | AtbBit.Lasso);

@@ -122,6 +122,21 @@ public class PlayerTests
 	}
 
 	[Fact]
+	public void StageClear_OnTimeOut_ReleasesEnemiesThroughTheirOwnDeadSteps()
+	{
+		// Stage 2's flier ends in its death animation, Stage 4's runner falls first and then dies
+		// in step 2, and Stage 5's carrier waves stop at the end of the wave.
+		foreach( string stage in new[]{ "Stage2_1", "Stage4_1", "Stage5_1" } )
+		{
+			Start( stage, GameMain.ChrIndex.Clint );
+			Frames( 300 );
+			Assert.True( wgObjSys.GetIDCount( 100 ) > 0 );
+			GameMain.SetGameTimer( 0.01f );
+			TestSetup.WaitFor( () => TestSetup.Loaded( stage == "Stage4_1" ? "Stage4_2" : "StageSelect" ) );
+		}
+	}
+
+	[Fact]
 	public void BossStage_ClearsWhenTheBossIsShotDown_AndStage8GoesOnToTheUnlocksAndTheTitle()
 	{
 		Start( "Stage8_1", GameMain.ChrIndex.Clint );
@@ -220,6 +235,18 @@ public class PlayerTests
 		Frames( 1, "Left" );
 		Frames( 120 );
 		Assert.Contains( "scene loaded Title", Log() );
+
+		// Demo 4 (Stage 5) runs out its 30 seconds and goes back to the title, the stage not cleared.
+		TestSetup.Fresh();
+		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Dolis;
+		Info( 1 ).m_ChrIndex = GameMain.ChrIndex.Bullet;
+		GameMain.InitGame();
+		GameMain.isTitleDemo = true;
+		Title.m_DemoNum = 4;
+		Program.Boot( "Stage5_1" );
+		Frames( 1850 );
+		Assert.Contains( "scene loaded Title", Log() );
+		Assert.DoesNotContain( "StageSelect", Log() );
 	}
 
 	[Fact]
