@@ -104,6 +104,19 @@ public class FrontTests
 	}
 
 	[Fact]
+	public void Start_TheReadmeKeyScriptBootsToTheTitleMenuAndQuits()
+	{
+		TestSetup.Fresh();
+		Program.Run( "MakerLogo", "5:Submit 10:Submit 15:Submit 20:Submit 30:Submit 100:Down*2 110:Down 120:Up 140:Cancel 170:Cancel 200:Cancel 230:Submit", 400 );
+		string[] lines = Log.Split( '\n' );
+		Assert.Contains( "21 scene loaded Title", lines );
+		Assert.Equal( 3, Count( "sound 16388" ) );		// a key held two frames moves the cursor once
+		Assert.Contains( "141 text \"Quit the game?\"", lines );
+		Assert.True( EngineHost.QuitRequested );
+		Assert.Contains( "quit", lines.Last( l => l != "" ) );
+	}
+
+	[Fact]
 	public void Common_CaptionDialogFadeAndASecondInstance()
 	{
 		TestSetup.Fresh();

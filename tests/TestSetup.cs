@@ -30,13 +30,6 @@ public static class TestSetup
 		return Log;
 	}
 
-	/// Boots the scene and runs the key script for the frames, as the host's start does.
-	public static string Run(string scene, string keys, int frames)
-	{
-		Program.Run(scene, keys, frames);
-		return Log.ToString();
-	}
-
 	/// One frame with the named buttons, axes or keys held, as the host's --keys gives them.
 	public static void Step(params string[] held) { Program.Frame(held); }
 
