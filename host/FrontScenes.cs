@@ -80,9 +80,9 @@ public static partial class Scenes
 		Add<Canvas>( canvas );
 		MakerLogo logo = Add<MakerLogo>( root );
 		logo.m_BackGround = FrontImage( "BackGround", canvas );
-		logo.m_MelnotixInc = FrontImage( "MelnotixInc", canvas );
-		logo.m_MelnotixLanlevex = FrontImage( "MelnotixLanlevex", canvas );
-		logo.m_BelberaProject = FrontImage( "BelberaProject", canvas );
+		logo.m_MelnotixInc = FrontImage( "Logo1", canvas );
+		logo.m_MelnotixLanlevex = FrontImage( "Logo2", canvas );
+		logo.m_BelberaProject = FrontImage( "Logo3", canvas );
 		logo.m_FadePanel = FrontImage( "FadePanel", canvas );
 	}
 
