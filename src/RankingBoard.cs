@@ -238,7 +238,6 @@ public class RankingBoard : MonoBehaviour
 	IEnumerator LoadDataFromNetworkSeq(Tab _Tab)
 	{
 		_Tab.m_NameLocal		= "????";
-		// Starts as an empty entry: with m_NetworkSkip set the block below never fills it, and RefreshBord reads it.
 		_Tab.m_ScoreEntryLocal	= new GameMain.ScoreEntry();
 
 		if ( !RankingMain.m_NetworkSkip )

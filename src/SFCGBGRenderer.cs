@@ -18,13 +18,11 @@ public class SFCGBGRenderer : MonoBehaviour {
 	public Texture2D m_LUTTex;
 	public Renderer m_Renderer;
 
-	Color[] m_Palette = new Color[ 256 ];
 	List<PalAnm> m_PalAnm = new List<PalAnm>();
 
 	public void SetPaletteHDR( int Slot, Color Col )
 	{
 		Slot &= 255;
-		m_Palette[ Slot ] = Col;
 		m_Renderer.material.SetColor( "_Pal" + Slot, Col );
 	}
 
@@ -36,8 +34,9 @@ public class SFCGBGRenderer : MonoBehaviour {
 	{
 		m_PalAnm.RemoveAll( a => a.m_Slot == Slot );
 		if( Cols.Length == 0 ){ return; }
-		m_PalAnm.Add( new PalAnm { m_Slot = Slot, m_Num = Num, m_Cols = Cols, m_Spd = Spd } );
-		Apply( m_PalAnm[ m_PalAnm.Count - 1 ] );
+		PalAnm Anm = new PalAnm { m_Slot = Slot, m_Num = Num, m_Cols = Cols, m_Spd = Spd };
+		m_PalAnm.Add( Anm );
+		Apply( Anm );
 	}
 
 	/// <summary>

@@ -6,7 +6,6 @@ using UnityEngine;
 /// quake.
 /// </summary>
 public class wgObjCamera : wgObjBase {
-	public float m_BaseY;
 	float m_QuakeY;
 
 	public void SetQuakePosY( float Y )
@@ -22,6 +21,6 @@ public class wgObjCamera : wgObjBase {
 
 	void Apply()
 	{
-		transform.position = new Vector3( -GameMain._GameMain.m_ScrollPos.x, m_BaseY + m_QuakeY, transform.position.z );
+		transform.position = new Vector3( -GameMain._GameMain.m_ScrollPos.x, m_QuakeY, transform.position.z );
 	}
 }

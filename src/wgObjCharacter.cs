@@ -122,10 +122,6 @@ public class wgObjCharacter : wgObjEffect {
 	float Muki() {
 		return m_DFlagHRev ? -1f : 1f;
 	}
-	static float ScrX() {
-		wgObjCamera cam = GameMain.GetSubCamera();
-		return cam ? cam.transform.position.x : 0f;
-	}
 	static float ScrY() {
 		wgObjCamera cam = GameMain.GetSubCamera();
 		return cam ? cam.transform.position.y : 0f;

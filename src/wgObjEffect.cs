@@ -47,10 +47,16 @@ public class wgObjEffect : wgObjBase {
 	/// Keeps x inside the screen seen by the sub camera, W short of either edge.
 	/// </summary>
 	public float ClipScreenX(float x, int w) {
-		wgObjCamera cam = GameMain.GetSubCamera();
-		float cx = cam ? cam.transform.position.x : 0f;
+		float cx = ScrX();
 		float half = GameMain.ScrW / 2 - w;
 		return Mathf.Clamp(x, cx - half, cx + half);
+	}
+	/// <summary>
+	/// The x of the screen's centre: where the sub camera is.
+	/// </summary>
+	protected static float ScrX() {
+		wgObjCamera cam = GameMain.GetSubCamera();
+		return cam ? cam.transform.position.x : 0f;
 	}
 
 	/// <summary>

@@ -31,7 +31,6 @@ public class wgObjEnemy : wgObjCharacter {
 		Dead,
 	}
 
-	public const int DStepInit = 0;
 	public const int DStepStrike = 1;
 	public const int DStepDamage = 2;
 	public const int DStepDead = 3;
@@ -210,7 +209,7 @@ public class wgObjEnemy : wgObjCharacter {
 		}
 	}
 	public Vector3 GetNearPlPos() {
-		wgObjPlayer pl = GameMain.GetNearPlayerX(transform.position);
+		wgObjPlayer pl = GetNearPlayerX();
 		return pl ? pl.transform.position : transform.position;
 	}
 	public Vector3 GetRandPlPos() {

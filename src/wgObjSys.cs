@@ -42,8 +42,8 @@ public static class wgObjSys {
 		}
 	}
 
-	static List<wgObjBase>[]	m_ObjList = NewObjList();
-	static List<ProcessDelegate>[]	m_StageList = NewStageList();
+	static List<wgObjBase>[]	m_ObjList = NewLists<wgObjBase>((int)PROCESS_MOVE.Max);
+	static List<ProcessDelegate>[]	m_StageList = NewLists<ProcessDelegate>((int)PROCESS_STAGE.Max);
 	static List<PauseReq>	m_PauseReq = new List<PauseReq>();
 	static List<PauseReq>	m_PauseNow = new List<PauseReq>();
 	static Runner	m_Runner;
@@ -53,14 +53,9 @@ public static class wgObjSys {
 	static int	m_IndexCount;
 	static float	m_StepTime;
 
-	static List<wgObjBase>[] NewObjList() {
-		var list = new List<wgObjBase>[(int)PROCESS_MOVE.Max];
-		for (int i = 0; i < list.Length; i++) list[i] = new List<wgObjBase>();
-		return list;
-	}
-	static List<ProcessDelegate>[] NewStageList() {
-		var list = new List<ProcessDelegate>[(int)PROCESS_STAGE.Max];
-		for (int i = 0; i < list.Length; i++) list[i] = new List<ProcessDelegate>();
+	static List<T>[] NewLists<T>(int n) {
+		var list = new List<T>[n];
+		for (int i = 0; i < list.Length; i++) list[i] = new List<T>();
 		return list;
 	}
 

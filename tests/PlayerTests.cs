@@ -104,13 +104,8 @@ public class PlayerTests
 	[Fact]
 	public void StageClear_WhenTheTimeRunsOut_MarksTheStage_AddsTheClearBonus_AndGoesToStageSelect()
 	{
-		TestSetup.Fresh();
+		Start( "Stage1_1", GameMain.ChrIndex.Clint );
 		GameMain.m_StageClearBonus = 30000;
-		GameMain.m_StartPlayerNum = 1;
-		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
-		GameMain.InitGame();
-		Program.Boot( "Stage1_1" );
-		Frames( 40 );
 		GameMain.SetGameTimer( 0.01f );
 
 		Frames( 600 );

@@ -39,21 +39,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// Seconds into the clip.
-		public float time
-		{
-			get
-			{
-				if( !m_Playing || !m_Clip || Length <= 0f ) { return 0f; }
-				float t = Elapsed;
-				return m_Loop ? t % Length : Mathf.Min(t, Length);
-			}
-			set
-			{
-				if( m_Paused ) { m_PausedAt = value; } else { m_StartTime = Time.time - value; }
-			}
-		}
-
 		/// Starts the clip from the beginning (an inactive or disabled source does not play).
 		public void Play()
 		{

@@ -74,15 +74,11 @@ namespace UnityEngine
 
 	internal static class Cloner
 	{
-		/// A GameObject (or a component's GameObject) is copied with its children into the scene new
-		/// objects join, then wakes; other objects (assets) are copied alone.
-		internal static Object Instantiate(Object original, Vector3? position)
+		/// The GameObject is copied with its children into the scene new objects join, then wakes.
+		internal static GameObject Instantiate(GameObject src, Vector3 position)
 		{
-			if( !original ) { throw new ArgumentException("The Object you want to instantiate is null."); }
-			GameObject src = original as GameObject;
-			if( src == null && original is Component ) { src = ((Component)original).gameObject; }
+			if( !src ) { throw new ArgumentException("The Object you want to instantiate is null."); }
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			if( src == null ) { return CopyAsset(original, map); }
 			SceneData scene = SceneSys.ForNewObject();
 			GameObject root = CopyTree(src, null, map);
 			foreach( KeyValuePair<object, object> pair in map )
@@ -90,13 +86,10 @@ namespace UnityEngine
 				if( pair.Key is Component ) { CopyFields(pair.Key, pair.Value, map, 0); }
 			}
 			root.name = src.name + "(Clone)";
-			if( position.HasValue )
-			{
-				root.m_Transform.localPosition = position.Value;
-				root.m_Transform.localEulerAngles = Vector3.zero;
-			}
+			root.m_Transform.localPosition = position;
+			root.m_Transform.localEulerAngles = Vector3.zero;
 			Engine.MoveToScene(root, scene);
-			return (Object)map[original];
+			return root;
 		}
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)
@@ -115,20 +108,6 @@ namespace UnityEngine
 			}
 			foreach( Transform child in src.m_Transform.m_Children ) { CopyTree(child.m_GameObject, go.m_Transform, map); }
 			return go;
-		}
-
-		static Object CopyAsset(Object original, Dictionary<object, object> map)
-		{
-			Object copy;
-			if( original is Material ) { copy = new Material((Material)original); }
-			else
-			{
-				copy = (Object)Serial.New(original.GetType());
-				map[original] = copy;
-				CopyFields(original, copy, map, 0);
-			}
-			copy.name = original.name + "(Clone)";
-			return copy;
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth)

@@ -32,16 +32,10 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public abstract class CustomYieldInstruction
+	public sealed class WaitUntil
 	{
-		public abstract bool keepWaiting { get; }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
+		internal readonly Func<bool> m_Predicate;
 		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -174,9 +168,9 @@ namespace UnityEngine
 			if( w is WaitForSeconds ) { return Time.time + 1e-4f >= co.m_WaitUntil; }
 			if( w is AsyncOperation ) { return ((AsyncOperation)w).isDone; }
 			if( w is Coroutine ) { return ((Coroutine)w).m_Done; }
-			if( w is CustomYieldInstruction )
+			if( w is WaitUntil )
 			{
-				try { return !((CustomYieldInstruction)w).keepWaiting; }
+				try { return ((WaitUntil)w).m_Predicate(); }
 				catch( Exception e ) { Engine.Report(e, co.m_Owner.GetType().Name + "." + (co.m_Name ?? "coroutine")); co.m_Done = true; return false; }
 			}
 			return true;

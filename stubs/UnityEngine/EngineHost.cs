@@ -33,9 +33,6 @@ namespace UnityEngine
 			set { s_DataPath = value; }
 		}
 
-		/// Type names whose Start/Update/LateUpdate/OnGUI run before every other script's.
-		public static readonly HashSet<string> RunFirst = new HashSet<string> { "Common" };
-
 		/// What Input.GetJoystickNames() returns.
 		public static string[] JoystickNames = DefaultJoysticks();
 
@@ -110,11 +107,7 @@ namespace UnityEngine
 			Input.Forget();
 			GUI.BeginPass();
 			GUI.EndPass();
-			RunFirst.Clear();
-			RunFirst.Add("Common");
 			JoystickNames = DefaultJoysticks();
-			Screen.width = 1920;
-			Screen.height = 1080;
 			Random.s_Random = new System.Random(0);
 			FrameCount = 0;
 			QuitRequested = false;
@@ -143,8 +136,6 @@ namespace UnityEngine
 		internal const int Awake = 0, OnEnable = 1, Start = 2, Update = 3, LateUpdate = 4, OnGUI = 5, OnDisable = 6, OnDestroy = 7;
 		static readonly string[] s_MessageNames = { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "OnGUI", "OnDisable", "OnDestroy" };
 		static readonly Dictionary<Type, MethodInfo[]> s_Messages = new Dictionary<Type, MethodInfo[]>();
-
-		internal static SceneData SceneForNewObject() { return SceneSys.ForNewObject(); }
 
 		/// The most-derived declaration of each message, private ones and base-class ones included.
 		static MethodInfo[] MessagesOf(Type type)
@@ -177,12 +168,15 @@ namespace UnityEngine
 			catch( Exception e ) { Report(e, mb.GetType().Name + "." + m.Name); }
 		}
 
-		/// Scripts in creation order, those named in EngineHost.RunFirst first.
+		/// The type whose Start/Update/LateUpdate/OnGUI run before every other script's.
+		const string RunFirst = "Common";
+
+		/// Scripts in creation order, RunFirst's first.
 		internal static List<MonoBehaviour> Ordered()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>(s_Behaviours.Count);
-			foreach( MonoBehaviour mb in s_Behaviours ) { if( EngineHost.RunFirst.Contains(mb.GetType().Name) ) { list.Add(mb); } }
-			foreach( MonoBehaviour mb in s_Behaviours ) { if( !EngineHost.RunFirst.Contains(mb.GetType().Name) ) { list.Add(mb); } }
+			foreach( MonoBehaviour mb in s_Behaviours ) { if( mb.GetType().Name == RunFirst ) { list.Add(mb); } }
+			foreach( MonoBehaviour mb in s_Behaviours ) { if( mb.GetType().Name != RunFirst ) { list.Add(mb); } }
 			return list;
 		}
 
@@ -368,9 +362,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		/// Set by the host; 1920x1080 unless it says otherwise.
-		public static int width { get; set; } = 1920;
-		public static int height { get; set; } = 1080;
+		public static int width { get { return 1920; } }
+		public static int height { get { return 1080; } }
 	}
 
 	public static class Cursor

@@ -109,13 +109,9 @@ namespace UnityEngine
 		public float height { get { return m_Height; } set { m_Height = value; } }
 	}
 
-	[Serializable]
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
-
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+		public int top, bottom;
 	}
 
 	public struct Mathf

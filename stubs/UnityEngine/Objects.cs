@@ -49,21 +49,13 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if( go == null && obj is Component ) { go = ((Component)obj).gameObject; }
 			if( go == null ) { return; }
-			Engine.MoveToScene(go.transform.Root().gameObject, SceneData.DontDestroy);
+			Engine.MoveToScene(go.transform.Root().gameObject, SceneSys.DontDestroy());
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null); }
-
+		/// The game instantiates GameObject prefabs only.
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, position);
-		}
-
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null); }
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, position);
+			return (T)(Object)Cloner.Instantiate(original as GameObject, position);
 		}
 
 		/// Active objects of loaded scenes only.
@@ -97,8 +89,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal SceneData m_Scene;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, Engine.SceneForNewObject()) { }
+		public GameObject(string name) : this(name, SceneSys.ForNewObject()) { }
 
 		internal GameObject(string name, SceneData scene)
 		{

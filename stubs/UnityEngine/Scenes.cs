@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal bool m_Activated;
 
 		internal SceneData(string name) { m_Name = name; }
-
-		internal static SceneData DontDestroy { get { return SceneSys.DontDestroy(); } }
 	}
 
 	internal static class SceneSys
@@ -158,7 +156,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal SceneData m_Data;
 
-		public string name { get { return m_Data == null ? null : m_Data.m_Name; } }
 		/// False for a scene that is unknown or not loaded (any more).
 		public bool isLoaded { get { return m_Data != null && m_Data.m_Loaded; } }
 	}
@@ -170,7 +167,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { SceneSys.Queue(sceneName, mode); }
 
 		/// Done a frame later (the scene is loaded by then).
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return SceneSys.Queue(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return SceneSys.Queue(sceneName, mode); }
 
 		/// Destroys that scene's objects at the end of the frame.

@@ -51,11 +51,11 @@ namespace UnityEngine
 
 		public GUIStyle(GUIStyle other)
 		{
-			padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
+			padding = new RectOffset { top = other.padding.top, bottom = other.padding.bottom };
 			lineHeight = other.lineHeight;
 		}
 
-		public RectOffset padding { get; set; }
+		public RectOffset padding { get; private set; }
 		public float lineHeight { get; private set; }
 	}
 }
