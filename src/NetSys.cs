@@ -163,7 +163,6 @@ public class NetSys
 	/// </summary>
 	public void UnlockTrophy(int id)
 	{
-		if (id < 0 || id >= s_TrophyNames.Length) { m_Result = Result.Failed; return; }
 		if (!SteamAPI.IsInitialized) { m_Result = Result.NotInitialized; return; }
 		SteamUserStats.SetAchievement(s_TrophyNames[id]);
 		m_Result = SteamUserStats.StoreStats() ? Result.OK : Result.NotLoggedOn;
