@@ -329,14 +329,20 @@ public class PlayerTests
 		Assert.Contains( "text \"CONTINUE 9\"", Log() );
 	}
 
-	[Fact]
-	public void Continue_Yes_ClearsTheScoresAndGoesBackToPlayerSelect()
+	/// A single player with a score loses the last life: the continue offer comes up.
+	static void ContinueOffer( GameMain.ChrIndex chr, int score )
 	{
-		Start( "Stage1_1", GameMain.ChrIndex.Bullet );
-		Pl( 0 ).AddScore( 1234 );
+		Start( "Stage1_1", chr );
+		Pl( 0 ).AddScore( score );
 		Info( 0 ).m_Zanki = new ScrambleInt( 0 );
 		Pl( 0 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
 		Frames( 70 );
+	}
+
+	[Fact]
+	public void Continue_Yes_ClearsTheScoresAndGoesBackToPlayerSelect()
+	{
+		ContinueOffer( GameMain.ChrIndex.Bullet, 1234 );
 
 		Frames( 1, Shot );
 		Frames( 40 );
@@ -349,11 +355,7 @@ public class PlayerTests
 	[Fact]
 	public void Continue_No_EntersTheScoreAndGoesToThankYouThenTitle()
 	{
-		Start( "Stage1_1", GameMain.ChrIndex.Clint );
-		Pl( 0 ).AddScore( 4321 );
-		Info( 0 ).m_Zanki = new ScrambleInt( 0 );
-		Pl( 0 ).SetDamage( null, 1, wgObjCharacter.AtbBit.Init );
-		Frames( 70 );
+		ContinueOffer( GameMain.ChrIndex.Clint, 4321 );
 
 		Frames( 1, "Right" );
 		Frames( 1 );
