@@ -86,6 +86,12 @@ public class wgObjCharacter : wgObjEffect {
 		m_DmgPosWld = transform.position;
 	}
 
+	// Records where it was made; an _Init of its own may change that after base._Init().
+	public override void _Init() {
+		base._Init();
+		m_StartPos = transform.position;
+	}
+
 	public override void _PostStep() {
 		base._PostStep();
 		// Damage, stun and dying flashes show through the renderer's damage colour.

@@ -97,10 +97,9 @@ public class wgObjEnemy : wgObjCharacter {
 	}
 
 	/// <summary>
-	/// Records the start, runs the set-up of animation 0 (HP, rects, attributes) and goes to step 4.
+	/// Runs the set-up of animation 0 (HP, rects, attributes) and goes to step 4.
 	/// </summary>
 	public void StepInit() {
-		m_StartPos = transform.position;
 		AnmSet(0);
 		Step0Set(DStepMain);
 	}
