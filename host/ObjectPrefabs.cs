@@ -106,8 +106,16 @@ public static partial class Scenes
 		}
 
 		// Items.
-		list.Add(Enemy<wgObjItem>("ObjItem", 1, 16, 16, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot).gameObject);
+		// Collected, the score shown (20..23) and the bill's (8) rise for 30 steps and are released.
+		wgObjItem item = Enemy<wgObjItem>("ObjItem", 1, 16, 16, wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot);
+		int[][] itemAnims = new int[24][];
+		itemAnims[20] = itemAnims[21] = itemAnims[22] = itemAnims[23] = Vanish(30);
+		Script(item, itemAnims);
+		list.Add(item.gameObject);
 		wgObjItemBill bill = Enemy<wgObjItemBill>("ObjItemBill", 1, 16, 8, wgObjCharacter.AtbBit.Clear);
+		int[][] billAnims = new int[9][];
+		billAnims[8] = Vanish(30);
+		Script(bill, billAnims);
 		list.Add(bill.gameObject);
 		list.Add(Enemy<wgObjItemCollBag>("ObjItemCollBag", 1, 24, 24, wgObjCharacter.AtbBit.Clear).gameObject);
 		list.Add(Enemy<wgObjItemCarrier>("ObjItemCarrier", 4, 32, 24).gameObject);

@@ -48,13 +48,14 @@ public class wgObjEnemy : wgObjCharacter {
 	wgObjPlayer	m_DeadPlayer;
 	int	m_DeadCombo;
 	bool	m_Dead;		// GoDead has run: a dead step off slot 3 (wgObjEnSt4A's 2) takes no more damage
+	bool	m_StunStep;	// its table runs StepDamage in slot 2, so a stun can be sent there
 
 	public override void SetDamage(wgObjPlayer Player, float Damage, AtbBit Bit, int Combo = 1) {
 		if (m_Step0 == DStepDead || m_Dead || ChkAtb(Bit)) {
 			return;
 		}
 		base.SetDamage(Player, Damage, Bit, Combo);
-		if (m_Shibire > 0 && m_Step0 != DStepDamage) {
+		if (m_Shibire > 0 && m_Step0 != DStepDamage && m_StunStep) {
 			Step0Set(DStepDamage);
 		}
 		if (m_HP <= 0) {
@@ -87,6 +88,7 @@ public class wgObjEnemy : wgObjCharacter {
 	/// Runs the step m_Step0 of the table. A hit stop holds the whole table for its steps.
 	/// </summary>
 	public void Step0TblJumpEnemy(StepDelegate[] tbl) {
+		m_StunStep = tbl.Length > DStepDamage && tbl[DStepDamage] == (StepDelegate)StepDamage;
 		if (m_HitStop > 0) {
 			m_HitStop--;
 			return;
@@ -160,10 +162,10 @@ public class wgObjEnemy : wgObjCharacter {
 		XCalcMuki(m_Spd.x);
 	}
 	/// <summary>
-	/// Hits every live player whose defence rect (or position) its attack rect touches.
+	/// Hits every live player whose defence rect (or position) its attack rect touches. Dead, it hits no one.
 	/// </summary>
 	public void AttackSub() {
-		if (m_AtkRect.width <= 0 || m_AtkRect.height <= 0) {
+		if (m_Dead || m_AtkRect.width <= 0 || m_AtkRect.height <= 0) {
 			return;
 		}
 		Rect atk = GetWorldRect(m_AtkRect);

@@ -36,13 +36,13 @@ public class wgObjGameOver : wgObjBase {
 
 	public override void _Step()
 	{
-		if( m_Step0 != (int)Step.Offer ){ return; }
-
+		// The pads are read on every step, so a button held since before the offer is no press.
 		int Trg = 0;
 		for( int i = 0; i < m_Pad.Length; i++ ){
 			m_Pad[ i ].Update( i, false );
 			Trg |= m_Pad[ i ].GetTrg();
 		}
+		if( m_Step0 != (int)Step.Offer ){ return; }
 
 		if( ( Trg & 3 ) != 0 ){
 			m_isYes = !m_isYes;

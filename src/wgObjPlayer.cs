@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +52,9 @@ public class wgObjPlayer : wgObjCharacter {
 	public string m_YakyouPrefab = "ObjEffYakyou";
 	public float m_WalkSpd = 1.5f;
 	public int m_BodyW = 16;
-	public int m_BodyH = 32;
+	// 48 high: the enemies aim their shots 40 above a player's feet.
+	public int m_BodyH = 48;
+	List<wgObjEnemy> m_Touching = new List<wgObjEnemy>();
 
 	// Per gun: steps between shots, damage, and the size of the hit at the cursor.
 	protected static int[] _ShotRateTbl = { 6, 8, 3, 10, 4, 6, 2 };
@@ -371,14 +374,16 @@ public class wgObjPlayer : wgObjCharacter {
 	void TouchItems()
 	{
 		Vector3 Pos = transform.position + new Vector3( 0, m_BodyH/2, 0 );
-		HitEnemies( wgObjSys.PROCESS_MOVE.Object, Pos, m_BodyW, m_BodyH, 0, AtbBit.Player );
+		List<wgObjEnemy> Touching = new List<wgObjEnemy>();
+		HitEnemies( wgObjSys.PROCESS_MOVE.Object, Pos, m_BodyW, m_BodyH, 0, AtbBit.Player, Touching );
+		m_Touching = Touching;
 	}
 
 	/// <summary>
 	/// Calls SetDamage with this player on every enemy of the process whose defence rect meets the
 	/// W x H rect centred on Pos and that does not ignore the attack kind.
 	/// </summary>
-	public int HitEnemies( wgObjSys.PROCESS_MOVE Process, Vector3 Pos, float W, float H, float Damage, AtbBit Bit )
+	public int HitEnemies( wgObjSys.PROCESS_MOVE Process, Vector3 Pos, float W, float H, float Damage, AtbBit Bit, List<wgObjEnemy> Touching = null )
 	{
 		int Count = 0;
 		wgObjSys.CrawObject( Process, delegate( wgObjBase wgObj, object Data )
@@ -390,6 +395,11 @@ public class wgObjPlayer : wgObjCharacter {
 			// Bomb marks what no bomb hurts.
 			if( Bit == AtbBit.NormalBomb && Work.ChkAtb( AtbBit.Bomb ) ){ return false; }
 			if( !wgObjPlShot.ChkDefRect( Work, Pos, W, H ) ){ return false; }
+			// A touch (Touching given) counts once, when it begins: what was touched last step is skipped.
+			if( Touching != null ){
+				Touching.Add( Work );
+				if( m_Touching.Contains( Work ) ){ return false; }
+			}
 			Work.SetDamage( this, Damage, Bit, 1 );
 			Count++;
 			return false;
