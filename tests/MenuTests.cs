@@ -27,9 +27,7 @@ public class MenuTests
 	/// Boots as the program does, opens Options from the title menu (main item 3).
 	static OptionMenu OpenOptions()
 	{
-		EngineHost.Boot( "MakerLogo" );
-		for( int i = 0; i < 4; i++ ) { Press( "Submit" ); }
-		WaitFor( () => Loaded( "Title" ) );
+		BootToTitle();
 		Wait( 2 );
 		Press( "Submit" );
 		Title title = Find<Title>();
@@ -174,16 +172,13 @@ public class MenuTests
 	//---------------------------------------------------------
 	static PauseMenu Pause()
 	{
-		EngineHost.Boot( "MakerLogo" );
-		for( int i = 0; i < 4; i++ ) { Press( "Submit" ); }
-		WaitFor( () => Loaded( "Title" ) );
+		BootToTitle();
 		GameMain.m_StartPlayerNum = 1;
 		GameMain.InitGame();
 		GameMain.GetPlayerInfo( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
 		SceneManager.LoadScene( "Stage1_1" );
 		WaitFor( () => Loaded( "Stage1_1" ) );
-		Wait( 10 );
-		GameMain.EnablePadActive( true );	// as the stage script does once the player may move
+		WaitFor( () => GameMain.ChkPadActive() );
 		Wait( 2 );
 		Press( "Start" );
 		WaitFor( () => Loaded( "MainMenu" ) );

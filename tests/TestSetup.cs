@@ -36,7 +36,8 @@ public static class TestSetup
 	/// Pressed for one frame, then released for one, the times given.
 	public static void Press(string name, int times = 1) { for( int i = 0; i < times; i++ ){ Step(name); Step(); } }
 
-	public static void Wait(int frames) { for( int i = 0; i < frames; i++ ){ Step(); } }
+	/// Frames with the named buttons, axes or keys held (none: idle frames).
+	public static void Wait(int frames, params string[] held) { for( int i = 0; i < frames; i++ ){ Step(held); } }
 
 	public static void WaitFor(Func<bool> done, int max = 900)
 	{
@@ -45,6 +46,27 @@ public static class TestSetup
 			Assert.True(i < max, "timed out at frame " + EngineHost.FrameCount + "\n" + Log);
 			Step();
 		}
+	}
+
+	/// Boots as the program does, skips the logos with Submit and waits for the title scene.
+	public static void BootToTitle()
+	{
+		EngineHost.Boot("MakerLogo");
+		Wait(1);
+		for( int i = 0; i < 4; i++ ){ Press("Submit"); }
+		WaitFor(() => Loaded("Title"));
+	}
+
+	/// A stage started as player select leaves the game: the players' characters set and the game
+	/// started. The stage script fades in and then makes the pad active.
+	public static void StartStage(string scene, params GameMain.ChrIndex[] chr)
+	{
+		Fresh();
+		GameMain.m_StartPlayerNum = chr.Length;
+		for( int i = 0; i < chr.Length; i++ ){ GameMain.GetPlayerInfo(i).m_ChrIndex = chr[i]; }
+		GameMain.InitGame();
+		Program.Boot(scene);
+		Wait(40);
 	}
 
 	public static bool Loaded(string scene) { return UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).isLoaded; }
