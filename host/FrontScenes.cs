@@ -108,6 +108,8 @@ public static partial class Scenes
 		GameObject root = Obj( "Common" );
 		Common common = Add<Common>( root );
 		common.m_MainCamera = Add<Camera>( Obj( "MainCamera", root ) );
+		// The game is shown through this camera: it keeps the 960x540 area in view.
+		Add<MainCamera>( common.m_MainCamera.gameObject );
 		common.m_LocalizeStr = LoadLocalizeTable();
 		common.m_DipsQuad = FrontMesh( "DispQuad", root );
 

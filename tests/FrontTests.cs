@@ -101,6 +101,8 @@ public class FrontTests
 		Assert.True( EngineHost.FrameCount < 60, "frame " + EngineHost.FrameCount );
 		// The shared layer came with the first scene and stays.
 		Assert.NotNull( GameObject.Find( "Common" ) );
+		// Its camera keeps the 960x540 area in view (135 units a half height).
+		Assert.Equal( 135f, Find<Common>().m_MainCamera.orthographicSize );
 	}
 
 	[Fact]
@@ -458,7 +460,7 @@ public class FrontTests
 	{
 		TestSetup.Fresh( offline: true );
 		GoTo( "Ranking" );
-		WaitFor( () => Caption() == "The online ranking could not be read.\nOnly your own records are shown.", 300 );
+		WaitFor( () => Caption() == "The online ranking could not be read.", 300 );
 		Assert.True( RankingMain.m_NetworkSkip );
 		RankingMain main = Find<RankingMain>();
 		WaitFor( () => Ready( main ) );
@@ -496,25 +498,19 @@ public class FrontTests
 	[Fact]
 	public void ScoreEntry_FailedUploadAsksToRetryAndSavesEitherWay()
 	{
-		TestSetup.Fresh();
+		TestSetup.Fresh( offline: true );		// logged on, the upload fails
 		BootToTitle();
 		SinglePlayer( GameMain.ChrIndex.Clint, 0, 700 );
 		Common.ScoreEntryAndSave( true, true );
-		SteamAPI.Offline = true;		// the check passed; the upload itself fails
-		WaitFor( () => Dialog() == "Your score could not be sent to the online ranking.\nSend it again?", 300 );
-		SteamAPI.Offline = false;
-		Press( "Submit" );				// retry
+		string retry = "Your score could not be sent to the online ranking.\nSend it again?";
+		WaitFor( () => Dialog() == retry, 300 );
+		Press( "Submit" );				// tries again and fails again
+		WaitFor( () => Dialog() == null );
+		WaitFor( () => Dialog() == retry, 120 );
+		Press( "Cancel" );				// gives up
 		WaitFor( () => !Common.ScoreEntryAndSaveSync() );
-		Assert.Contains( "leaderboard SingleEasy_All 700", Log );
-		Assert.True( File.Exists( SaveDataSys.path ) );
-
-		// Offline from the start: the check fails, nothing is asked, the save still happens.
-		File.Delete( SaveDataSys.path );
-		SteamAPI.Offline = true;
-		Common.ScoreEntryAndSave( true, true );
-		WaitFor( () => !Common.ScoreEntryAndSaveSync(), 60 );
-		Assert.Null( Dialog() );
-		Assert.True( File.Exists( SaveDataSys.path ) );
+		Assert.DoesNotContain( "leaderboard ", Log );
+		Assert.Contains( "\"m_Score\":700", File.ReadAllText( SaveDataSys.path ) );
 		// Nothing to enter or save finishes at once.
 		Common.ScoreEntryAndSave( false, false );
 		Assert.False( Common.ScoreEntryAndSaveSync() );

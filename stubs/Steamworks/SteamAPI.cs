@@ -8,7 +8,7 @@ namespace Steamworks
 {
 	public static class SteamAPI
 	{
-		/// <summary>The host's --offline: every online request fails while it is set.</summary>
+		/// <summary>The host's --offline: logged on, but every leaderboard and stats request fails while it is set.</summary>
 		public static bool Offline;
 
 		/// <summary>Event lines ("achievement NAME", "leaderboard NAME SCORE"); the host wires it to its log.</summary>

@@ -3,10 +3,10 @@ namespace Steamworks
 {
 	public static class SteamUser
 	{
-		/// <summary>Logged on once SteamAPI.Init has run, unless the host runs offline.</summary>
+		/// <summary>Logged on once SteamAPI.Init has run (offline too: then the server requests fail).</summary>
 		public static bool BLoggedOn()
 		{
-			return SteamAPI.IsInitialized && !SteamAPI.Offline;
+			return SteamAPI.IsInitialized;
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace Steamworks
 		/// here and go with a later call).</summary>
 		public static bool StoreStats()
 		{
-			return SteamUser.BLoggedOn();
+			return Online();
 		}
 
 		//---------------------------------------------------------
@@ -50,7 +50,7 @@ namespace Steamworks
 		/// the first time.</summary>
 		public static void FindLeaderboard(string name, Action<SteamLeaderboard> done)
 		{
-			SteamAPI.Post(() => done(SteamUser.BLoggedOn() && !string.IsNullOrEmpty(name) ? new SteamLeaderboard(name) : null));
+			SteamAPI.Post(() => done(Online() && !string.IsNullOrEmpty(name) ? new SteamLeaderboard(name) : null));
 		}
 
 		/// <summary>Keeps the user's best score (a lower one changes nothing) and answers with the
@@ -61,7 +61,7 @@ namespace Steamworks
 			int[] sent = details != null ? (int[])details.Clone() : new int[0];
 			SteamAPI.Post(() =>
 			{
-				if (!SteamUser.BLoggedOn() || board == null) { done(null); return; }
+				if (!Online() || board == null) { done(null); return; }
 				List<LeaderboardEntry> rows = Rows(board);
 				int own = rows.FindIndex(x => x.Name == user);
 				if (own < 0 || rows[own].Score < score)
@@ -81,7 +81,7 @@ namespace Steamworks
 		{
 			SteamAPI.Post(() =>
 			{
-				if (!SteamUser.BLoggedOn() || board == null) { done(null); return; }
+				if (!Online() || board == null) { done(null); return; }
 				List<LeaderboardEntry> rows = Rows(board);
 				List<LeaderboardEntry> got = new List<LeaderboardEntry>();
 				for (int rank = Math.Max(first, 1); rank <= last && rank <= rows.Count; rank++)
@@ -96,10 +96,16 @@ namespace Steamworks
 			string user = SteamFriends.GetPersonaName();
 			SteamAPI.Post(() =>
 			{
-				if (!SteamUser.BLoggedOn() || board == null) { done(null); return; }
+				if (!Online() || board == null) { done(null); return; }
 				int rank = Rows(board).FindIndex(x => x.Name == user);
 				done(rank < 0 ? new LeaderboardEntry[0] : new[] { Rows(board)[rank].Copy(rank + 1) });
 			});
+		}
+
+		/// <summary>The server answers: logged on and not offline.</summary>
+		static bool Online()
+		{
+			return SteamUser.BLoggedOn() && !SteamAPI.Offline;
 		}
 
 		static List<LeaderboardEntry> Rows(SteamLeaderboard board)
