@@ -3,9 +3,9 @@ using Steamworks;
 
 /// <summary>
 /// The platform's online side through Steam: leaderboards and achievements. One request runs at a
-/// time: state is Working from the request until its reply (or the timeout), and the request's
-/// callback runs before state returns to None. result holds the last request's outcome.
-/// Update must be called once a frame; it delivers Steam's replies and times requests out.
+/// time: state is Working from the request until its reply, and the request's callback runs
+/// before state returns to None. result holds the last request's outcome.
+/// Update must be called once a frame; it delivers Steam's replies.
 /// </summary>
 public class NetSys
 {
@@ -15,7 +15,6 @@ public class NetSys
 		NotInitialized,		// Initialize has not brought Steam up
 		NotLoggedOn,		// offline
 		Failed,				// the request was refused or the board is unknown
-		Timeout,			// no reply in time
 	}
 
 	public enum Mode
@@ -53,8 +52,6 @@ public class NetSys
 	public delegate void OnGotRankListFunc(List<RankInfo> list);
 	public delegate void OnGotOwnRankFunc(RankInfo info);
 
-	const int TimeoutFrames = 60 * 10;
-
 	/// <summary>
 	/// Steam achievement names by TrophyId.
 	/// </summary>
@@ -68,8 +65,6 @@ public class NetSys
 
 	State m_State = State.None;
 	Result m_Result = Result.NotInitialized;
-	int m_Request;			// serial of the running request; older replies are dropped
-	int m_Frames;			// Updates since the running request began
 
 	public State state { get { return m_State; } }
 	public Result result { get { return m_Result; } }
@@ -87,9 +82,6 @@ public class NetSys
 	public void Update()
 	{
 		SteamAPI.RunCallbacks();
-		if (m_State == State.Working && ++m_Frames >= TimeoutFrames) {
-			End(Result.Timeout);
-		}
 	}
 
 	/// <summary>
@@ -102,12 +94,10 @@ public class NetSys
 
 	public void RegisterScore(int boardId, GameMain.ScoreEntry entry, OnRegisteredScoreFunc func)
 	{
-		int req = Begin(boardId);
-		if (req < 0) return;
+		if (!Begin(boardId)) return;
 		int[] details = Pack(entry, (ulong)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-		FindBoard(boardId, req, board => SteamUserStats.UploadLeaderboardScore(board, entry.m_Score, details, row =>
+		FindBoard(boardId, board => SteamUserStats.UploadLeaderboardScore(board, entry.m_Score, details, row =>
 		{
-			if (req != m_Request) return;
 			if (row == null) { End(Result.Failed); return; }
 			if (func != null) func(ToRankInfo(row));
 			End(Result.OK);
@@ -119,11 +109,9 @@ public class NetSys
 	/// </summary>
 	public void GetRankList(int boardId, int firstIndex, int count, OnGotRankListFunc func)
 	{
-		int req = Begin(boardId);
-		if (req < 0) return;
-		FindBoard(boardId, req, board => SteamUserStats.DownloadLeaderboardEntries(board, firstIndex, firstIndex + count - 1, rows =>
+		if (!Begin(boardId)) return;
+		FindBoard(boardId, board => SteamUserStats.DownloadLeaderboardEntries(board, firstIndex, firstIndex + count - 1, rows =>
 		{
-			if (req != m_Request) return;
 			if (rows == null) { End(Result.Failed); return; }
 			List<RankInfo> list = new List<RankInfo>();
 			foreach (LeaderboardEntry row in rows) list.Add(ToRankInfo(row));
@@ -137,11 +125,9 @@ public class NetSys
 	/// </summary>
 	public void GetOwnRank(int boardId, OnGotOwnRankFunc func)
 	{
-		int req = Begin(boardId);
-		if (req < 0) return;
-		FindBoard(boardId, req, board => SteamUserStats.DownloadLeaderboardEntryForUser(board, rows =>
+		if (!Begin(boardId)) return;
+		FindBoard(boardId, board => SteamUserStats.DownloadLeaderboardEntryForUser(board, rows =>
 		{
-			if (req != m_Request) return;
 			if (rows == null) { End(Result.Failed); return; }
 			if (func != null) func(rows.Length > 0 ? ToRankInfo(rows[0]) : null);
 			End(Result.OK);
@@ -178,33 +164,30 @@ public class NetSys
 	}
 
 	/// <summary>
-	/// Starts a request on a board: its serial, or -1 when it cannot run (result says why).
+	/// Starts a request on a board: false when it cannot run (result says why).
 	/// </summary>
-	int Begin(int boardId)
+	bool Begin(int boardId)
 	{
 		Result r = Availability();
 		if (r == Result.OK && BoardName(boardId) == null) r = Result.Failed;
 		if (r != Result.OK) {
 			m_Result = r;
-			return -1;
+			return false;
 		}
 		m_State = State.Working;
-		m_Frames = 0;
-		return ++m_Request;
+		return true;
 	}
 
 	void End(Result r)
 	{
 		m_Result = r;
 		m_State = State.None;
-		++m_Request;
 	}
 
-	void FindBoard(int boardId, int req, System.Action<SteamLeaderboard> next)
+	void FindBoard(int boardId, System.Action<SteamLeaderboard> next)
 	{
 		SteamUserStats.FindLeaderboard(BoardName(boardId), board =>
 		{
-			if (req != m_Request) return;
 			if (board == null) End(Result.Failed);
 			else next(board);
 		});

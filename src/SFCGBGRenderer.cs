@@ -34,7 +34,11 @@ public class SFCGBGRenderer : MonoBehaviour {
 	{
 		m_PalAnm.RemoveAll( a => a.m_Slot == Slot );
 		if( Cols.Length == 0 ){ return; }
-		PalAnm Anm = new PalAnm { m_Slot = Slot, m_Num = Num, m_Cols = Cols, m_Spd = Spd };
+		PalAnm Anm = new PalAnm();
+		Anm.m_Slot = Slot;
+		Anm.m_Num = Num;
+		Anm.m_Cols = Cols;
+		Anm.m_Spd = Spd;
 		m_PalAnm.Add( Anm );
 		Apply( Anm );
 	}

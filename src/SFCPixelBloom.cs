@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The bloom image effect on the game camera, switched on with the new effects. The stand-in
-/// engine draws nothing, so only its enabled state matters.
+/// The bloom image effect on the game camera, switched on with the new effects (GameMain sets
+/// its enabled state).
 /// </summary>
 public class SFCPixelBloom : MonoBehaviour {
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -17,46 +16,16 @@ public static class SaveDataManager
 	}
 
 	/// <summary>
-	/// Reads the file over the current data. A missing or broken file keeps it as it is, and every
-	/// array keeps its length (values past the end of a shorter array keep their defaults).
+	/// Reads the file over the current data. A missing or broken file keeps it as it is.
 	/// </summary>
 	public static void Load()
 	{
 		string text = SaveDataSys.Read();
 		if (string.IsNullOrEmpty(text)) return;
-		Common.SaveData loaded = new Common.SaveData();
 		try {
-			JsonUtility.FromJsonOverwrite(text, loaded);
+			JsonUtility.FromJsonOverwrite(text, Common.m_SaveData);
 		} catch (System.Exception ex) {
 			Debug.LogError("SaveDataManager: broken save file, defaults kept: " + ex.Message);
-			return;
 		}
-		Merge(Common.m_SaveData, loaded);
-	}
-
-	/// <summary>
-	/// src read over dst: arrays element by element up to dst's length, objects field by field,
-	/// other values replaced. A null in src keeps dst.
-	/// </summary>
-	static object Merge(object dst, object src)
-	{
-		if (src == null) return dst;
-		if (dst == null) return src;
-		System.Type t = dst.GetType();
-		if (t.IsArray) {
-			System.Array d = (System.Array)dst;
-			System.Array s = (System.Array)src;
-			for (int i = 0; i < d.Length && i < s.Length; i++) {
-				d.SetValue(Merge(d.GetValue(i), s.GetValue(i)), i);
-			}
-			return dst;
-		}
-		if (t.IsClass && t != typeof(string)) {
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-				f.SetValue(dst, Merge(f.GetValue(dst), f.GetValue(src)));
-			}
-			return dst;
-		}
-		return src;
 	}
 }

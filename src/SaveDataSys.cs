@@ -52,15 +52,10 @@ public class SaveDataSys : SingletonMonoBehaviour<SaveDataSys>
 	void Update()
 	{
 		if (m_Pending == null) return;
-		string file = path;
-		string temp = file + ".tmp";
 		try {
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			// The old file is replaced only by a complete new one.
-			File.WriteAllText(temp, m_Pending);
-			File.Move(temp, file, true);
+			File.WriteAllText(path, m_Pending);
 		} catch (System.Exception ex) {
-			Debug.LogError("SaveDataSys: cannot write " + file + ": " + ex.Message);
+			Debug.LogError("SaveDataSys: cannot write " + path + ": " + ex.Message);
 		}
 		m_Pending = null;
 	}

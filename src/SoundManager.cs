@@ -7,8 +7,8 @@ using UnityEngine;
 /// fades.
 /// Ids are 16-bit cue numbers: below 0x1000 is music (BGM: loops, one at a time, a new one
 /// replaces the playing one), everything else is an effect (SE: one-shot, overlapping).
-/// The sound files are missing art, so each bank is a set of blank clips made on demand and
-/// named by the id: "16389" in bank 0 (new sounds), "old/16389" in bank 1 (old sounds).
+/// Each bank is a set of silent clips made on demand with AudioClip.Create and named by the id:
+/// "16389" in bank 0 (new sounds), "old/16389" in bank 1 (old sounds).
 /// </summary>
 public class SoundManager : SingletonMonoBehaviour<SoundManager>
 {
@@ -27,8 +27,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 #pragma warning restore CS8981
 
 	const int BGMIdEnd = 0x1000;
-	const float SELength = 0.5f;		// seconds a blank effect clip lasts
-	const float BGMLength = 120.0f;		// seconds a blank music clip lasts (it loops)
+	const float SELength = 0.5f;		// seconds an effect clip lasts
+	const float BGMLength = 120.0f;		// seconds a music clip lasts (it loops)
+	const int ClipFrequency = 44100;	// samples a second of the clips
 
 	class Channel
 	{
@@ -221,7 +222,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		AudioClip clip;
 		if (!m_Clips.TryGetValue(key, out clip)) {
 			string name = m_BankNo == 0 ? id.ToString() : "old/" + id;
-			clip = new AudioClip(name, category == SoundCategory.BGM ? BGMLength : SELength);
+			float seconds = category == SoundCategory.BGM ? BGMLength : SELength;
+			clip = AudioClip.Create(name, (int)(seconds * ClipFrequency), 1, ClipFrequency, false);
 			m_Clips.Add(key, clip);
 		}
 		return clip;

@@ -54,7 +54,7 @@ public static class wgObjSys {
 	static float	m_StepTime;
 
 	static List<T>[] NewLists<T>(int n) {
-		var list = new List<T>[n];
+		List<T>[] list = new List<T>[n];
 		for (int i = 0; i < list.Length; i++) list[i] = new List<T>();
 		return list;
 	}
@@ -78,7 +78,7 @@ public static class wgObjSys {
 		if (m_Runner == null) {
 			// A new scene: the queues of the last one are dropped with its runner.
 			m_Runner = new GameObject("wgObjSys").AddComponent<Runner>();
-			foreach (var list in m_StageList) list.Clear();
+			foreach (List<ProcessDelegate> list in m_StageList) list.Clear();
 			m_PauseReq.Clear();
 			m_PauseNow.Clear();
 			m_StepTime = 0;
@@ -106,14 +106,14 @@ public static class wgObjSys {
 	static void Step() {
 		m_StepCount++;
 		// Pause requests sent during the last step hold for this one only.
-		var work = m_PauseNow;
+		List<PauseReq> work = m_PauseNow;
 		m_PauseNow = m_PauseReq;
 		m_PauseReq = work;
 		m_PauseReq.Clear();
 
 		m_Stepping = true;
 		try {
-			foreach (var list in m_ObjList) {
+			foreach (List<wgObjBase> list in m_ObjList) {
 				// Objects made during this step are added at the end and skip it by their own check.
 				for (int i = 0; i < list.Count; i++) {
 					wgObjBase obj = list[i];
@@ -131,10 +131,10 @@ public static class wgObjSys {
 				}
 			}
 			m_CurObj = null;
-			foreach (var list in m_StageList) {
-				var run = list.ToArray();
+			foreach (List<ProcessDelegate> list in m_StageList) {
+				ProcessDelegate[] run = list.ToArray();
 				list.Clear();
-				foreach (var f in run) {
+				foreach (ProcessDelegate f in run) {
 					f();
 				}
 			}
@@ -142,14 +142,14 @@ public static class wgObjSys {
 		finally {
 			m_Stepping = false;
 			m_CurObj = null;
-			foreach (var list in m_ObjList) {
+			foreach (List<wgObjBase> list in m_ObjList) {
 				list.RemoveAll(o => !isLive(o));
 			}
 		}
 	}
 
 	static bool isPaused(wgObjBase obj) {
-		foreach (var req in m_PauseNow) {
+		foreach (PauseReq req in m_PauseNow) {
 			if (req.m_Sender != obj || req.m_Self) {
 				return true;
 			}
@@ -165,8 +165,8 @@ public static class wgObjSys {
 		CrawObject((int)p, f, Data);
 	}
 	public static void CrawObject(int p, CrawDelegate f, object Data) {
-		var list = m_ObjList[p].ToArray();
-		foreach (var obj in list) {
+		wgObjBase[] list = m_ObjList[p].ToArray();
+		foreach (wgObjBase obj in list) {
 			if (!isLive(obj)) {
 				continue;
 			}
@@ -188,12 +188,15 @@ public static class wgObjSys {
 	/// Self is set). It lapses unless it is sent again every step; the mask names the requester.
 	/// </summary>
 	public static void Pause(PAUSE_MASK m, bool Self) {
-		m_PauseReq.Add(new PauseReq { m_Sender = m_CurObj, m_Self = Self });
+		PauseReq req = new PauseReq();
+		req.m_Sender = m_CurObj;
+		req.m_Self = Self;
+		m_PauseReq.Add(req);
 	}
 
 	public static wgObjBase GetIDObj(int id) {
-		foreach (var list in m_ObjList) {
-			foreach (var obj in list) {
+		foreach (List<wgObjBase> list in m_ObjList) {
+			foreach (wgObjBase obj in list) {
 				if (isLive(obj) && obj.m_ID == id) {
 					return obj;
 				}
@@ -203,8 +206,8 @@ public static class wgObjSys {
 	}
 	public static int GetIDCount(int id) {
 		int count = 0;
-		foreach (var list in m_ObjList) {
-			foreach (var obj in list) {
+		foreach (List<wgObjBase> list in m_ObjList) {
+			foreach (wgObjBase obj in list) {
 				if (isLive(obj) && obj.m_ID == id) {
 					count++;
 				}

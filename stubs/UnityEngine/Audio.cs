@@ -4,8 +4,13 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		/// A blank clip of that length in seconds.
-		public AudioClip(string name, float length) { this.name = name; this.length = length; }
+		/// A silent clip of lengthSamples samples at frequency samples a second.
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip(name, (float)lengthSamples / frequency);
+		}
+
+		AudioClip(string name, float length) { this.name = name; this.length = length; }
 
 		public float length { get; private set; }
 	}

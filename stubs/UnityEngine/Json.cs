@@ -12,21 +12,16 @@ namespace UnityEngine
 {
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerOptions s_Compact = MakeOptions(false), s_Pretty = MakeOptions(true);
+		static readonly JsonSerializerOptions s_Options = MakeOptions();
 
-		static JsonSerializerOptions MakeOptions(bool pretty)
+		static JsonSerializerOptions MakeOptions()
 		{
 			DefaultJsonTypeInfoResolver resolver = new DefaultJsonTypeInfoResolver();
 			resolver.Modifiers.Add(FieldsOnly);
 			return new JsonSerializerOptions
 			{
 				TypeInfoResolver = resolver,
-				WriteIndented = pretty,
-				IndentSize = 4,
 				Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
-				ReadCommentHandling = JsonCommentHandling.Skip,
-				AllowTrailingCommas = true,
-				NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals,
 			};
 		}
 
@@ -50,19 +45,16 @@ namespace UnityEngine
 			}
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if( obj == null ) { return ""; }
-			return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Compact);
+			return JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
 		}
-
 
 		/// Sets the fields the JSON names; the others keep their values.
 		public static void FromJsonOverwrite(string json, object objectToOverwrite)
 		{
-			using( JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }) )
+			using( JsonDocument doc = JsonDocument.Parse(json) )
 			{
 				FieldInfo[] fields = Serial.Fields(objectToOverwrite.GetType());
 				foreach( JsonProperty prop in doc.RootElement.EnumerateObject() )
@@ -70,7 +62,7 @@ namespace UnityEngine
 					foreach( FieldInfo f in fields )
 					{
 						if( f.Name != prop.Name || Serial.IsObjectRef(f.FieldType) ) { continue; }
-						f.SetValue(objectToOverwrite, prop.Value.Deserialize(f.FieldType, s_Compact));
+						f.SetValue(objectToOverwrite, prop.Value.Deserialize(f.FieldType, s_Options));
 						break;
 					}
 				}
