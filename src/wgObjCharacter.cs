@@ -128,10 +128,6 @@ public class wgObjCharacter : wgObjEffect {
 	float Muki() {
 		return m_DFlagHRev ? -1f : 1f;
 	}
-	static float ScrY() {
-		wgObjCamera cam = GameMain.GetSubCamera();
-		return cam ? cam.transform.position.y : 0f;
-	}
 
 	/// <summary>
 	/// Height above the ground line.
@@ -174,10 +170,10 @@ public class wgObjCharacter : wgObjEffect {
 	/// True when it is more than W outside either screen edge (a negative W is inside).
 	/// </summary>
 	public bool ChkScrBorderX(float w) {
-		return Mathf.Abs(transform.position.x - ScrX()) > GameMain.ScrW * 0.5f + w;
+		return Mathf.Abs(transform.position.x - ScrPos().x) > GameMain.ScrW * 0.5f + w;
 	}
 	public bool ChkScrBorderMukiX(float w) {
-		return (transform.position.x - ScrX()) * Muki() > GameMain.ScrW * 0.5f + w;
+		return (transform.position.x - ScrPos().x) * Muki() > GameMain.ScrW * 0.5f + w;
 	}
 	public bool ChkMapBorderX(int w) {
 		return Mathf.Abs(transform.position.x) > StageRoot.MapW * 0.5f + w;
@@ -186,7 +182,7 @@ public class wgObjCharacter : wgObjEffect {
 	/// The map is one screen high, so this is the screen's top or bottom edge.
 	/// </summary>
 	public bool ChkMapBorderY(int h) {
-		return Mathf.Abs(transform.position.y - ScrY()) > GameMain.ScrH * 0.5f + h;
+		return Mathf.Abs(transform.position.y - ScrPos().y) > GameMain.ScrH * 0.5f + h;
 	}
 	public bool ChkMapBorderMukiX(float w) {
 		return transform.position.x * Muki() > StageRoot.MapW * 0.5f + w;

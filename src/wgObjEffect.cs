@@ -47,16 +47,16 @@ public class wgObjEffect : wgObjBase {
 	/// Keeps x inside the screen seen by the sub camera, W short of either edge.
 	/// </summary>
 	public float ClipScreenX(float x, int w) {
-		float cx = ScrX();
+		float cx = ScrPos().x;
 		float half = GameMain.ScrW / 2 - w;
 		return Mathf.Clamp(x, cx - half, cx + half);
 	}
 	/// <summary>
-	/// The x of the screen's centre: where the sub camera is.
+	/// The screen's centre: where the sub camera is.
 	/// </summary>
-	protected static float ScrX() {
+	protected static Vector3 ScrPos() {
 		wgObjCamera cam = GameMain.GetSubCamera();
-		return cam ? cam.transform.position.x : 0f;
+		return cam ? cam.transform.position : Vector3.zero;
 	}
 
 	/// <summary>

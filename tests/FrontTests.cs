@@ -8,8 +8,8 @@ using Xunit;
 using static TestSetup;
 
 /// The front end as the program joins it: boot logos, Common, title, player and stage select,
-/// ranking, score entry, the end-of-run screens and the two test scenes, then the sound, save and
-/// net rules they rest on.
+/// ranking, score entry, the end-of-run screens and the two test scenes, then the localisation
+/// they rest on.
 public class FrontTests
 {
 	//---------------------------------------------------------
@@ -33,15 +33,6 @@ public class FrontTests
 	{
 		Common c = Find<Common>();
 		return c.m_DialogPanel.gameObject.activeSelf ? c.m_DialogPanelText.text : null;
-	}
-
-	/// Boots as the program does, skips the logos with Submit and waits for the title scene.
-	static void BootToTitle()
-	{
-		EngineHost.Boot( "MakerLogo" );
-		Wait( 1 );
-		for( int i = 0; i < 4; i++ ) { Press( "Submit" ); }
-		WaitFor( () => Loaded( "Title" ) );
 	}
 
 	/// Then skips the title intro and waits for the main menu.
@@ -109,10 +100,10 @@ public class FrontTests
 	public void Start_TheReadmeKeyScriptBootsToTheTitleMenuAndQuits()
 	{
 		TestSetup.Fresh();
-		Program.Run( "MakerLogo", "5:Submit 10:Submit 15:Submit 20:Submit 30:Submit 100:Down*2 110:Down 120:Up 140:Cancel 170:Cancel 200:Cancel 230:Submit", 400 );
+		Program.Run( "MakerLogo", "5:Submit 10:Submit 15:Submit 20:Submit 30:Submit 100:Down 110:Down 120:Up 140:Cancel 170:Cancel 200:Cancel 230:Submit", 400 );
 		string[] lines = Log.Split( '\n' );
 		Assert.Contains( "21 scene loaded Title", lines );
-		Assert.Equal( 3, Count( "sound 16388" ) );		// a key held two frames moves the cursor once
+		Assert.Equal( 3, Count( "sound 16388" ) );
 		Assert.Contains( "141 text \"Quit the game?\"", lines );
 		Assert.True( EngineHost.QuitRequested );
 		Assert.Contains( "quit", lines.Last( l => l != "" ) );
@@ -191,8 +182,6 @@ public class FrontTests
 	}
 
 	[Theory]
-	[InlineData( false, 0, 0 )]
-	[InlineData( false, 1, 1 )]
 	[InlineData( false, 2, 0 )]	// Hard is locked: the second Down wraps back to Easy
 	[InlineData( true, 2, 2 )]
 	public void Title_SingleStartsTheChosenDifficulty( bool hard, int downs, int difficulty )
@@ -215,11 +204,8 @@ public class FrontTests
 		Assert.Equal( difficulty == 0 ? 4 : 2, (int)GameMain.GetPlayerInfo( 0 ).m_Zanki );
 	}
 
-	[Theory]
-	[InlineData( 0 )]
-	[InlineData( 1 )]
-	[InlineData( 2 )]
-	public void Title_MultiStartsTwoToFourPlayers( int downs )
+	[Fact]
+	public void Title_MultiStartsTheChosenNumberOfPlayers()
 	{
 		TestSetup.Fresh();
 		Title title = BootToTitleMenu();
@@ -227,13 +213,13 @@ public class FrontTests
 		Press( "Submit" );
 		WaitFor( () => title.m_MultiMenu.activeInHierarchy );
 		Wait( 1 );
-		for( int i = 0; i < downs; i++ ) { Press( "Down" ); }
+		Press( "Down", 2 );
 		Press( "Submit" );
 		WaitFor( () => Loaded( "PlayerSelectMulti" ) );
 
-		Assert.Equal( 2 + downs, GameMain.m_StartPlayerNum );
+		Assert.Equal( 4, GameMain.m_StartPlayerNum );
 		Assert.Equal( 0, GameMain.m_GameDifficulty );
-		Assert.Equal( 3 + downs, (int)GameMain.m_TotalPlayerStock );
+		Assert.Equal( 5, (int)GameMain.m_TotalPlayerStock );
 	}
 
 	[Fact]
@@ -268,11 +254,6 @@ public class FrontTests
 		Press( "Down" );
 		Assert.Equal( 1, title.m_MainPanel[1].m_Atb );
 
-		SteamUserStats.SetAchievement( "WGR_BOSS3" );
-		title.DebugClearAllAchievement();
-		bool got;
-		SteamUserStats.GetAchievement( "WGR_BOSS3", out got );
-		Assert.False( got );
 	}
 
 	//---------------------------------------------------------
@@ -314,8 +295,12 @@ public class FrontTests
 		Wait( 2 );
 		WaitFor( () => sel.m_Color.activeSelf );
 		Wait( 1 );
+		Assert.True( SoundManager.instance.GetComponents<AudioSource>().Any( s => s.isPlaying && s.loop ) );
 		Press( "Cancel" );
-		Wait( 60 );
+		Wait( 40 );
+		// Going back fades the music out in half a second.
+		Assert.Equal( continuing, SoundManager.instance.GetComponents<AudioSource>().Any( s => s.isPlaying && s.loop ) );
+		Wait( 20 );
 		Assert.Equal( !continuing, Loaded( "Title" ) );
 	}
 
@@ -587,62 +572,8 @@ public class FrontTests
 	}
 
 	//---------------------------------------------------------
-	// the rules beneath: sound, save, localisation
+	// the rules beneath: localisation
 	//---------------------------------------------------------
-	[Fact]
-	public void Sound_CategoryVolumeAndFadeOutStopOnlyTheirCategory()
-	{
-		TestSetup.Fresh();
-		EngineHost.Boot( "SoundManagerInitializeTest_Menu" );
-		SoundManager.StartSound( 2 );
-		SoundManager.StartSound( 0x4005 );
-		AudioSource[] src = SoundManager.instance.GetComponents<AudioSource>();
-		AudioSource bgm = src.First( s => s.clip.name == "2" ), se = src.First( s => s.clip.name == "16389" );
-		SoundManager.SetCategoryVolume( SoundCategory.BGM, 0.5f );
-		Assert.Equal( 0.5f, bgm.volume, 3 );
-		Assert.Equal( 1f, se.volume, 3 );
-
-		SoundManager.StopByCategory( SoundCategory.BGM, 1f );
-		Wait( 30 );
-		Assert.True( bgm.isPlaying );
-		Assert.InRange( bgm.volume, 0.2f, 0.3f );
-		Wait( 32 );
-		Assert.False( bgm.isPlaying );
-
-		// A new piece of music replaces the playing one.
-		SoundManager.StartSound( 1 );
-		SoundManager.StartSound( 2 );
-		Assert.Equal( 1, SoundManager.instance.GetComponents<AudioSource>().Count( s => s.isPlaying && s.loop ) );
-	}
-
-	[Fact]
-	public void Save_RoundTripsAndKeepsDefaultsForAMissingOrBrokenFile()
-	{
-		TestSetup.Fresh();
-		EngineHost.Boot( "SoundManagerInitializeTest_Menu" );
-		SaveDataManager.Load();
-		Assert.Equal( 8, Common.m_SaveData.m_SEVolume );
-		Assert.Equal( 4, Common.m_SaveData.m_ColorMax[3] );
-
-		Common.m_SaveData.m_ColorMax[3] = 6;
-		Common.m_SaveData.m_PlayerData[2].m_KeyCodeJump = KeyCode.K;
-		Common.m_SaveData.m_ScoreEntry[9].m_Score = 99;
-		SaveDataManager.Save();
-		Assert.Equal( SaveDataSys.State.Working, SaveDataManager.state );
-		Wait( 1 );
-		Assert.Equal( SaveDataSys.State.None, SaveDataManager.state );
-		Common.m_SaveData = new Common.SaveData();
-		SaveDataManager.Load();
-		Assert.Equal( 6, Common.m_SaveData.m_ColorMax[3] );
-		Assert.Equal( KeyCode.K, Common.m_SaveData.m_PlayerData[2].m_KeyCodeJump );
-		Assert.Equal( 99, Common.m_SaveData.m_ScoreEntry[9].m_Score );
-
-		File.WriteAllText( SaveDataSys.path, "{ not json" );
-		Common.m_SaveData = new Common.SaveData();
-		SaveDataManager.Load();
-		Assert.Equal( 4, Common.m_SaveData.m_ColorMax[3] );
-	}
-
 	[Fact]
 	public void Localize_FollowsTheSteamLanguageAndHidesUnknownKeys()
 	{

@@ -23,12 +23,6 @@ namespace Steamworks
 			return true;
 		}
 
-		public static bool GetAchievement(string name, out bool achieved)
-		{
-			achieved = name != null && s_Achieved.Contains(name);
-			return !string.IsNullOrEmpty(name);
-		}
-
 		/// <summary>There are no stats besides the achievements, which go too when asked.</summary>
 		public static bool ResetAllStats(bool achievementsToo)
 		{
