@@ -395,12 +395,14 @@ public class wgObjPlayer : wgObjCharacter {
 			// Bomb marks what no bomb hurts.
 			if( Bit == AtbBit.NormalBomb && Work.ChkAtb( AtbBit.Bomb ) ){ return false; }
 			if( !wgObjPlShot.ChkDefRect( Work, Pos, W, H ) ){ return false; }
-			// A touch (Touching given) counts once, when it begins: what was touched last step is skipped.
-			if( Touching != null ){
+			// A touch (Touching given) that struck, holding the object in hit stop, counts once for as
+			// long as it lasts; one that did nothing is tried again next step.
+			if( Touching != null && m_Touching.Contains( Work ) ){
 				Touching.Add( Work );
-				if( m_Touching.Contains( Work ) ){ return false; }
+				return false;
 			}
 			Work.SetDamage( this, Damage, Bit, 1 );
+			if( Touching != null && Work.m_HitStop > 0 ){ Touching.Add( Work ); }
 			Count++;
 			return false;
 		}, null );
