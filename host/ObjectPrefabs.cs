@@ -22,23 +22,28 @@ public static partial class Scenes
 		List<GameObject> list = new List<GameObject>(pc.m_Prefabs ?? new GameObject[0]);
 
 		// Enemies.
-		list.Add(Enemy<wgObjEnSt2F>("ObjEnSt2F", 3, 24, 24).gameObject);
-		list.Add(Enemy<wgObjEnSt2G>("ObjEnSt2G", 3, 24, 24).gameObject);
+		// The attacks (5) last 30 steps; the boss variant of 2G (8) flies off at speed 1.
+		wgObjEnSt2F st2f = Enemy<wgObjEnSt2F>("ObjEnSt2F", 3, 24, 24);
+		Script(st2f, new int[0], null, null, null, null, new int[]{ CmdWait, 30 }, null, null);
+		list.Add(st2f.gameObject);
+		wgObjEnSt2G st2g = Enemy<wgObjEnSt2G>("ObjEnSt2G", 3, 24, 24);
+		Script(st2g, new int[0], null, null, null, null, new int[]{ CmdWait, 30 }, null, null, new int[]{ CmdObj2, 2, F(1) });
+		list.Add(st2g.gameObject);
 		// Its dead step (3) drifts on until its script releases it.
 		wgObjEnSt2H st2h = Enemy<wgObjEnSt2H>("ObjEnSt2H", 4, 24, 32);
 		Script(st2h, new int[0], null, null, Vanish(30), null, null);
 		list.Add(st2h.gameObject);
 		// The steps that wait on their script get one: the pair of shots every 90 steps, then off
-		// at half HP; the UFO's hover, warp and attack with a falling shot; the runner's speed,
-		// slide and shot; the common ones sway.
+		// at half HP; the UFO's hover, warp and attack (halted) with a falling shot; the runner's
+		// speed and facing (to the centre), slide and shot; the common ones sway.
 		wgObjEnSt3C st3c = Enemy<wgObjEnSt3C>("ObjEnSt3C", 8, 32, 32);
 		Script(st3c, new string[0], null, null, null, null, new int[]{ CmdWait, 90, 768, 1, (int)wgObjCharacter.AtbBit.Anm3, 1, Rel(-6) }, Concat(Spd(1), Vanish(300)));
 		list.Add(st3c.gameObject);
 		wgObjEnSt3D st3d = Enemy<wgObjEnSt3D>("ObjEnSt3D", 4, 32, 16);
-		Script(st3d, new[]{ "ObjEnSt3DShot" }, null, null, null, null, Concat(new int[]{ CmdWait, 30 }, Step(5)), new int[]{ CmdWait, 120 }, new int[]{ CmdWait, 16 }, Concat(Spawn(0, 0, -8), new int[]{ CmdWait, 30 }));
+		Script(st3d, new[]{ "ObjEnSt3DShot" }, null, null, null, null, Concat(new int[]{ CmdWait, 30 }, Step(5)), new int[]{ CmdWait, 120 }, new int[]{ CmdWait, 16 }, Concat(Concat(Spd(0), Fall(0)), Concat(Spawn(0, 0, -8), new int[]{ CmdWait, 30 })));
 		list.Add(st3d.gameObject);
 		wgObjEnSt4A st4a = Enemy<wgObjEnSt4A>("ObjEnSt4A", 2, 16, 32);
-		Script(st4a, new[]{ "ObjEnShotNormal" }, Spd(1.5f), null, null, null, null, null, Concat(new int[]{ CmdWait, 10 }, Step(8)), null, null, null, Shot(0, 1, 2));
+		Script(st4a, new[]{ "ObjEnShotNormal" }, Concat(Spd(1.5f), new int[]{ 773, 1 }), null, null, null, null, null, Concat(new int[]{ CmdWait, 10 }, Step(8)), null, null, null, Shot(0, 1, 2));
 		list.Add(st4a.gameObject);
 		wgObjEnSt6_1D st6d = Enemy<wgObjEnSt6_1D>("ObjEnSt6_1D", 6, 32, 32);
 		Script(st6d, Sway());
@@ -46,7 +51,10 @@ public static partial class Scenes
 		wgObjEnSt7A st7a = Enemy<wgObjEnSt7A>("ObjEnST7A", 4, 24, 24);
 		Script(st7a, Sway());
 		list.Add(st7a.gameObject);
-		list.Add(Enemy<wgObjEnSt7ShipA>("ObjEnSt7ShipA", 12, 64, 32).gameObject);
+		// Shot down, it drifts off sinking for 120 steps.
+		wgObjEnSt7ShipA shipA = Enemy<wgObjEnSt7ShipA>("ObjEnSt7ShipA", 12, 64, 32);
+		Script(shipA, new int[0], null, null, new int[]{ CmdObj2, 4, F(-0.02f), CmdWait, 120 }, null, null, null);
+		list.Add(shipA.gameObject);
 		// Dropped by the Stage 7 ship: falls for 60 steps, then leaves a Stage 7 enemy on the scroll layer.
 		wgObjEnSt7ShipC7Agen agen = Enemy<wgObjEnSt7ShipC7Agen>("ObjEnSt7ShipC7Agen", 4, 24, 24);
 		agen.m_Acc = new Vector3(0, -0.0625f, 0);
@@ -80,12 +88,13 @@ public static partial class Scenes
 		list.Add(Boss4());
 		list.Add(Ship7C());
 
-		// Enemy shots. The falling shots attack for 16 steps after landing, then go; the drifting
-		// ones last 60 steps. Shot down, they go 8 steps into their dead step (3).
+		// Enemy shots. The falling shots attack for 16 steps after landing, then go (the pair of
+		// Stage 3 falls by its script, 2 a step, until it is on the ground). Shot down, they go 8
+		// steps into their dead step (3).
 		wgObjCharacter.AtbBit noHit = wgObjCharacter.AtbBit.Lasso | wgObjCharacter.AtbBit.Player;
 		wgObjEnSt3CShot cshot = Enemy<wgObjEnSt3CShot>("ObjEnST3CShot", 1, 8, 8, noHit);
 		cshot.m_AtkRect = new Rect(0, 0, 8, 8);
-		Script(cshot, new int[0], null, null, Vanish(8), Vanish(60));
+		Script(cshot, new int[0], null, null, Vanish(8), Concat(new int[]{ CmdObj2, 10, F(-2), CmdWait, 1, 785, 8, StageGround, Rel(-8), Rel(1), 770, 4, F(0) }, Vanish(16)));
 		list.Add(cshot.gameObject);
 		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnST3DBossShot", 5, 0).gameObject);
 		list.Add(Falling<wgObjEnSt3BossShot>("ObjEnDynamite", 5, 0).gameObject);
@@ -118,6 +127,10 @@ public static partial class Scenes
 		Script(bill, billAnims);
 		list.Add(bill.gameObject);
 		list.Add(Enemy<wgObjItemCollBag>("ObjItemCollBag", 1, 24, 24, wgObjCharacter.AtbBit.Clear).gameObject);
+		// The money bag bursts into bills as it comes.
+		wgObjItemCollBag money = Enemy<wgObjItemCollBag>("ObjItemCollBagMoney", 1, 24, 24, wgObjCharacter.AtbBit.Clear);
+		money.m_Money = true;
+		list.Add(money.gameObject);
 		list.Add(Enemy<wgObjItemCarrier>("ObjItemCarrier", 4, 32, 24).gameObject);
 
 		// Effects.
@@ -128,7 +141,10 @@ public static partial class Scenes
 		list.Add(Effect<wgObjEnSt7ShipEff>("ObjEnSt7ShipEff").gameObject);
 		list.Add(Effect<wgObjEffYakyou>("ObjEffYakyou").gameObject);
 		wgObjParticle particle = Effect<wgObjParticle>("ObjEffParticle");
-		particle.gameObject.AddComponent<ParticleSystem>();
+		// Released when its one second is over.
+		ParticleSystem ps = particle.gameObject.AddComponent<ParticleSystem>();
+		ps.loop = false;
+		ps.duration = 1;
 		list.Add(particle.gameObject);
 
 		pc.m_Prefabs = list.ToArray();
@@ -203,10 +219,17 @@ public static partial class Scenes
 	{
 		wgObjEnSt3Boss boss = Enemy<wgObjEnSt3Boss>("ObjEnSt3Boss", 400, 64, 64, wgObjCharacter.AtbBit.Boss);
 		Palette(boss.gameObject, wgObjPaletteAnm.MODE.St3_Boss);
-		// Animations 0..15; the last of the death, 15 (the explosion), ends in the release.
+		// Animations 0..15. It comes down for 180 steps (4); each phase starts with 60 steps (6, 7),
+		// phase 2 halts 60 (8); phase 3 sends flares for 30 (9, Anm2), then flashes and halts 30
+		// in every 120 (10, Anm3). The last of the death, 15 (the explosion), leaves a particle
+		// and ends in the release.
 		int[][] anims = new int[16][];
-		anims[15] = Vanish(60);
-		Script(boss, anims);
+		anims[4] = new int[]{ CmdWait, 180 };
+		anims[6] = anims[7] = anims[8] = new int[]{ CmdWait, 60 };
+		anims[9] = new int[]{ 768, 1, (int)wgObjCharacter.AtbBit.Anm2, CmdWait, 30, 768, 0, (int)wgObjCharacter.AtbBit.Anm2 };
+		anims[10] = new int[]{ CmdWait, 90, 768, 1, (int)wgObjCharacter.AtbBit.Anm3, CmdWait, 30, 768, 0, (int)wgObjCharacter.AtbBit.Anm3, 1, Rel(-11) };
+		anims[15] = Concat(new int[]{ 1028, 0, 0, 0, 0, 0, 0, 0, 0, StrMark, Rel(5), 0, 0, 0, 0 }, Vanish(60));
+		Script(boss, new[]{ "ObjEffParticle" }, anims);
 		wgObjEnemy body = PartObj<wgObjEnemy>("Body", boss.gameObject, 1);
 		body.m_AtbBit = wgObjCharacter.AtbBit.Clear | wgObjCharacter.AtbBit.Shot | wgObjCharacter.AtbBit.Bomb;
 		boss.m_ObjBody = body;
@@ -265,18 +288,24 @@ public static partial class Scenes
 	{
 		wgObjEnSt7ShipC ship = Enemy<wgObjEnSt7ShipC>("ObjEnSt7ShipC", 60, 128, 48, wgObjCharacter.AtbBit.Boss);
 		Palette(ship.gameObject, wgObjPaletteAnm.MODE.St7_3BossOff);
-		// Animations 0..8. Waiting (4) moves on to the start (6) at once; dead (3) sinks, then
-		// is released.
+		// Animations 0..8. Waiting (4) moves on to the slow approach (5) at once, and that after
+		// 60 steps to the start (6), which comes in for 180; dead (3) sinks, then is released.
 		int[][] anims = new int[9][];
 		anims[3] = Vanish(120);
-		anims[4] = new int[]{ CmdObj, 0, 6 };
+		anims[4] = Step(5);
+		anims[5] = Concat(new int[]{ CmdWait, 60 }, Step(6));
+		anims[6] = new int[]{ CmdWait, 180 };
 		// Each turn of the patrol (7, 8) drops an enemy spawner.
 		anims[7] = anims[8] = Spawn(0, 0, -16);
 		Script(ship, new[]{ "ObjEnSt7ShipC7Agen" }, anims);
 		ship.m_ObjGun = new wgObjEnSt7ShipCGun[2];
+		// Each gun's shot (animations 7..11, one for each way it aims) fires at the nearest player.
+		int[][] gunAnims = new int[13][];
+		gunAnims[7] = gunAnims[8] = gunAnims[9] = gunAnims[10] = gunAnims[11] = Shot(0, 1, 2);
 		for (int i = 0; i < 2; i++)
 		{
 			wgObjEnSt7ShipCGun gun = PartObj<wgObjEnSt7ShipCGun>("Gun" + i, ship.gameObject, 8);
+			Script(gun, new[]{ "ObjEnShotNormal" }, gunAnims);
 			gun.m_St7ShipC = ship;
 			gun.transform.localPosition = new Vector3(i == 0 ? -32 : 32, -16, -1);
 			ship.m_ObjGun[i] = gun;

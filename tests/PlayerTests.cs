@@ -479,4 +479,27 @@ public class PlayerTests
 		Assert.Equal( 0, GameMain.BGBreak( pos, Pl( 0 ) ) );
 		Assert.Equal( 100, (int)Info( 0 ).m_Score );
 	}
+
+	[Fact]
+	public void StageScript_ItsSpawnValuesReachTheCode_BossVariantFliesOff_MoneyBagBursts_ConvPowDropsAGun()
+	{
+		// Stage 2's script spawns the mushroom with Yobi.w 1 (its boss variant) and a ConvPow drop,
+		// and with it the money bag.
+		StartStage( "Stage2_1", GameMain.ChrIndex.Clint );
+		wgObjEnSt2G boss = null;
+		WaitFor( () => ( boss = Find<wgObjEnSt2G>() ) != null && boss.m_Yobi.w != 0 );
+		Wait( 2 );
+		Assert.Equal( 8, boss.Step0() );
+		Assert.Equal( 20, UnityEngine.Object.FindObjectsOfType<wgObjItemBill>().Length );
+		float y = boss.transform.position.y;
+		Wait( 30 );
+		Assert.True( boss.transform.position.y > y + 20 );
+		// Bills drifting onto the player, touched before they can be taken, are taken later.
+		Wait( 70 );
+		Assert.True( (int)Info( 0 ).m_Score >= 3000 );
+
+		boss.SetDamage( Pl( 0 ), 10, wgObjCharacter.AtbBit.Init );
+		Wait( 2 );
+		Assert.Contains( Find<wgObjItem>().m_ItemType, new[]{ ItemType.PowSGun, ItemType.PowMGun, ItemType.PowGGun, ItemType.PowLGun } );
+	}
 }
