@@ -295,7 +295,7 @@ public class FrontTests
 		Wait( 2 );
 		WaitFor( () => sel.m_Color.activeSelf );
 		Wait( 1 );
-		Assert.True( SoundManager.instance.GetComponents<AudioSource>().Any( s => s.isPlaying && s.loop ) );
+		Assert.Contains( SoundManager.instance.GetComponents<AudioSource>(), s => s.isPlaying && s.loop );
 		Press( "Cancel" );
 		Wait( 40 );
 		// Going back fades the music out in half a second.
