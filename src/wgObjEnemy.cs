@@ -48,14 +48,14 @@ public class wgObjEnemy : wgObjCharacter {
 	wgObjPlayer	m_DeadPlayer;
 	int	m_DeadCombo;
 	bool	m_Dead;		// GoDead has run: a dead step off slot 3 (wgObjEnSt4A's 2) takes no more damage
-	bool	m_StunStep;	// its table runs StepDamage in slot 2, so a stun can be sent there
+	StepDelegate[]	m_StepTbl;	// the step table last run: a stun goes to slot 2 only where it runs StepDamage
 
 	public override void SetDamage(wgObjPlayer Player, float Damage, AtbBit Bit, int Combo = 1) {
 		if (m_Step0 == DStepDead || m_Dead || ChkAtb(Bit)) {
 			return;
 		}
 		base.SetDamage(Player, Damage, Bit, Combo);
-		if (m_Shibire > 0 && m_Step0 != DStepDamage && m_StunStep) {
+		if (m_Shibire > 0 && m_Step0 != DStepDamage && m_StepTbl != null && m_StepTbl.Length > DStepDamage && m_StepTbl[DStepDamage] == (StepDelegate)StepDamage) {
 			Step0Set(DStepDamage);
 		}
 		if (m_HP <= 0) {
@@ -88,7 +88,7 @@ public class wgObjEnemy : wgObjCharacter {
 	/// Runs the step m_Step0 of the table. A hit stop holds the whole table for its steps.
 	/// </summary>
 	public void Step0TblJumpEnemy(StepDelegate[] tbl) {
-		m_StunStep = tbl.Length > DStepDamage && tbl[DStepDamage] == (StepDelegate)StepDamage;
+		m_StepTbl = tbl;
 		if (m_HitStop > 0) {
 			m_HitStop--;
 			return;
