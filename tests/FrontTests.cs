@@ -35,18 +35,6 @@ public class FrontTests
 		return c.m_DialogPanel.gameObject.activeSelf ? c.m_DialogPanelText.text : null;
 	}
 
-	/// Then skips the title intro and waits for the main menu.
-	static Title BootToTitleMenu()
-	{
-		BootToTitle();
-		Wait( 2 );
-		Press( "Submit" );
-		Title title = Find<Title>();
-		WaitFor( () => title.m_MainMenu.activeInHierarchy );
-		Wait( 1 );
-		return title;
-	}
-
 	/// After the boot, moves on to the scene as the game's own flow would.
 	static void GoTo( string scene )
 	{

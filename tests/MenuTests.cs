@@ -27,12 +27,7 @@ public class MenuTests
 	/// Boots as the program does, opens Options from the title menu (main item 3).
 	static OptionMenu OpenOptions()
 	{
-		BootToTitle();
-		Wait( 2 );
-		Press( "Submit" );
-		Title title = Find<Title>();
-		WaitFor( () => title.m_MainMenu.activeInHierarchy );
-		Wait( 1 );
+		BootToTitleMenu();
 		Press( "Up" );
 		Press( "Submit" );
 		WaitFor( () => Loaded( "MainMenu" ) );

@@ -211,16 +211,22 @@ public class PlayerTests
 		Assert.True( Find<wgObjEnSt7NapGake>().transform.position.x > -400 + 30 );
 	}
 
+	/// The title starts demo num on its stage with its two players.
+	static void StartDemo( int num, string scene, GameMain.ChrIndex chr0, GameMain.ChrIndex chr1 )
+	{
+		Fresh();
+		Info( 0 ).m_ChrIndex = chr0;
+		Info( 1 ).m_ChrIndex = chr1;
+		GameMain.InitGame();
+		GameMain.isTitleDemo = true;
+		Title.m_DemoNum = num;
+		Program.Boot( scene );
+	}
+
 	[Fact]
 	public void TitleDemo_PlaysTheRecordedInput_AndAnyKeyGoesBackToTitle()
 	{
-		Fresh();
-		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Clint;
-		Info( 1 ).m_ChrIndex = GameMain.ChrIndex.Annie;
-		GameMain.InitGame();
-		GameMain.isTitleDemo = true;
-		Title.m_DemoNum = 1;
-		Program.Boot( "Stage2_1" );
+		StartDemo( 1, "Stage2_1", GameMain.ChrIndex.Clint, GameMain.ChrIndex.Annie );
 
 		Wait( 75 );
 		// Replay 1: player 1 walks right on steps 40..69, player 2 left.
@@ -232,13 +238,7 @@ public class PlayerTests
 		Assert.Contains( "scene loaded Title", Log() );
 
 		// Demo 4 (Stage 5) runs out its 30 seconds and goes back to the title, the stage not cleared.
-		Fresh();
-		Info( 0 ).m_ChrIndex = GameMain.ChrIndex.Dolis;
-		Info( 1 ).m_ChrIndex = GameMain.ChrIndex.Bullet;
-		GameMain.InitGame();
-		GameMain.isTitleDemo = true;
-		Title.m_DemoNum = 4;
-		Program.Boot( "Stage5_1" );
+		StartDemo( 4, "Stage5_1", GameMain.ChrIndex.Dolis, GameMain.ChrIndex.Bullet );
 		Wait( 1850 );
 		Assert.Contains( "scene loaded Title", Log() );
 		Assert.DoesNotContain( "StageSelect", Log() );

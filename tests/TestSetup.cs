@@ -57,6 +57,18 @@ public static class TestSetup
 		WaitFor(() => Loaded("Title"));
 	}
 
+	/// Then skips the title intro and waits for the main menu.
+	public static Title BootToTitleMenu()
+	{
+		BootToTitle();
+		Wait(2);
+		Press("Submit");
+		Title title = Find<Title>();
+		WaitFor(() => title.m_MainMenu.activeInHierarchy);
+		Wait(1);
+		return title;
+	}
+
 	/// A stage started as player select leaves the game: the players' characters set and the game
 	/// started. The stage script fades in and then makes the pad active.
 	public static void StartStage(string scene, params GameMain.ChrIndex[] chr)
