@@ -144,6 +144,7 @@ public static partial class Scenes
 		common.m_NetAnmSprite = Sprs( 8 );
 		common.m_NetAnmImage.gameObject.SetActive( false );
 		common.m_SaveAnmImage = FrontImage( "SaveAnm", canvas );
+		Add<Animation>( common.m_SaveAnmImage.gameObject );
 		common.m_SaveAnmSprite = Sprs( 8 );
 		common.m_SaveAnmImage.gameObject.SetActive( false );
 	}

@@ -743,7 +743,7 @@ public class Common : MonoBehaviour {
 
 	public static void EnableSaveAnm( bool enable ) {
 		m_Instance.m_SaveAnmImage.gameObject.SetActive( enable );
-		Animation Anm = m_Instance.m_NetAnmImage.GetComponent<Animation>();
+		Animation Anm = m_Instance.m_SaveAnmImage.GetComponent<Animation>();
 		Anm.Rewind();
 	}
 

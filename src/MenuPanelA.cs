@@ -91,6 +91,7 @@ public class MenuPanelA : MonoBehaviour {
 	public void SetGrayOut( bool sw ){ 
 		m_GrayOut = sw; 
 		if( m_GrayOut ) m_Text.material.color = new Color( 0.5f, 0.5f, 0.5f, 1f );
+		else m_Text.material.color = m_Material.color;
 	}
 
 	void RefreshSub()

@@ -52,6 +52,7 @@ public class ObjAnm
         m_AnmWait = 0;
         m_AnmEnd = false;
         m_AnmFor = 0;
+        m_AnmWaitRand = 0;
         AnmDrive(true);
     }
 	 
@@ -1184,12 +1185,12 @@ public class ObjAnm
 					// else to +4.
 					if( objCmd == 0 ){//val反転
 						wgoeo.m_GenFlag ^= data;
-						m_AnmPos+=3;
 					}else if( objCmd == 1 ){//val分岐
 						m_AnmPos = ( (wgoeo.m_GenFlag & data) != 0 )? m_Base.m_AnmData.m_IntBuf[ m_AnmPos+3 ]:(m_AnmPos+4);
 						break;
 					}
 				}
+				m_AnmPos+=3;
 				break;
 			}
 		case 2051:{//@genset セットしたオブジェクトに値を送る

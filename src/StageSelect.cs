@@ -267,7 +267,7 @@ public class StageSelect : MonoBehaviour
 			while(true) {
 				bool _Res = false;
 				foreach(StageSelectDisplay _Prefab in FindObjectsOfType<StageSelectDisplay>()) {
-					if(_Prefab.SyncOpen()) _Res = true;
+					if(_Prefab.SyncClose()) _Res = true;
 				}
 				yield return null;
 				if(_Res == false) break;

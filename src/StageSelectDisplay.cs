@@ -91,7 +91,9 @@ public class StageSelectDisplay : MonoBehaviour
 			if(m_AnmFrame > 1.0f) {
 				m_AnmFrame = 0;
 				m_PosS = PosTbl[(m_Index * 2) + 1];
+				m_PosS.z = transform.localPosition.z;
 				m_PosE = PosTbl[((m_Index * 2) + 2) & 7];
+				m_PosE.z = transform.localPosition.z;
 				m_Step++;
 			}
 			break;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Burst shown when rapid-fire mode starts. It shrinks quadratically from scale 256 and fades from
-/// opaque white to clear orange over 40 steps.
+/// Burst shown when rapid-fire mode starts. It shrinks quadratically from scale 256 and goes from
+/// clear orange to opaque white over 40 steps.
 /// </summary>
 public class wgObjGatling : wgObjPlShot
 {
@@ -22,7 +22,7 @@ public class wgObjGatling : wgObjPlShot
         switch (m_Step1)
         {
             case 1:
-                // Unpauses the Gatling mask on every step while the burst plays.
+                // Pauses every other object on every step while the burst plays.
                 wgObjSys.Pause(wgObjSys.PAUSE_MASK.Gatling, false);
                 m_MeshRenderer.enabled = true;
                 base.transform.SetLocalSclX(256f * m_Fade * m_Fade);

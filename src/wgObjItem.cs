@@ -154,8 +154,8 @@ public class wgObjItem : wgObjEnemy {
 								if( GameMain.GetClearType() == GameMain.STAGE_CLEAR_TYPE.Time ) {
 									GetScore(ItemType.Bonus1000);
 									Step1Inc();
+									return;
 								}
-								return;
 							} else {
 								SoundManager.StartSound(28688);
 								// This expects PowSGun..PowLGun to be 10 to 13, in the order of

@@ -49,6 +49,7 @@ public class wgObjPaletteAnm : wgObjBase
 	{
         StartCoroutine("InitRenderTextureSeq");
 
+        if (m_SFCDrawTextureMaterial) {DestroyImmediate(m_SFCDrawTextureMaterial);}
         m_SFCDrawTextureMaterial = new Material(m_SFCPalDrawTextureShader);
     }
 	void OnDestroy()

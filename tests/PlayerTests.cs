@@ -84,6 +84,14 @@ public class PlayerTests
 		Wait( 20, Shot );
 		Assert.Equal( wgObjPlayer.GunType.Normal, Pl( 0 ).GetGun() );
 		Assert.Equal( 0, Info( 0 ).m_Bullet );
+
+		// Dolis takes no gun; outside a time stage the pickup gives nothing and is released.
+		StartStage( "Stage8_1", GameMain.ChrIndex.Dolis );
+		go = GameMain._GameMain.ObjGen( "ObjItem", Pl( 0 ).transform.position + new Vector3( 0, 16, 0 ), 0 );
+		go.GetComponent<wgObjItem>().m_ItemType = ItemType.PowMGun;
+		Wait( 30 );
+		Assert.True( go == null );
+		Assert.Equal( 0, (int)Info( 0 ).m_Score );
 	}
 
 	[Fact]
